@@ -589,7 +589,7 @@ namespace TA2
                 return;
             }
 
-            if (Norm == TaRegulation.EAD)
+            if (Norm == TaRegulation.Zulassung)
             {
                 // Under EAD the bounding box diagonal may not exceed √180000000 ≈ 13416 mm and
                 // each side may not exceed 12000 mm.

@@ -133,7 +133,7 @@ namespace TA2
 
             double erg;
             double erg2;
-            if (Norm == Norm.Tbdms)
+            if (Norm == TaRegulation.Zulassung)
             {
                 const double l1L = 6000;
                 const double l2L = 10300;
