@@ -131,13 +131,13 @@ namespace Ixlavio.Isolink.Forms
             // norm without a case here falls back to index 0.
             switch (calculation.Norm)
             {
-                case TaRegulation.RG10020:
+                case TaRegulation.Zulassung:
                     RegulationType = 0;
                     break;
-                case TaRegulation.RG99:
+                case TaRegulation.International:
                     RegulationType = 1;
                     break;
-                case TaRegulation.DIN1045_1:
+                case TaRegulation.InternationalFachwerk:
                     RegulationType = 2;
                     break;
                 default:
@@ -168,23 +168,23 @@ namespace Ixlavio.Isolink.Forms
             // Inverted mapping: taking the overhang into account is index 0, not 1.
             Overhang = calculation.Belastung.AuskragungBeruecksichtigen ? 0 : 1;
 
-            // Quadratisch and any unlisted grid share index 0 with Nichts, so reading the value
-            // back cannot restore Quadratisch.
+            // VorgabeAnker and any unlisted grid share index 0 with AutoExakt, so reading the value
+            // back cannot restore VorgabeAnker.
             switch (calculation.Ankerverteilung.PassRaster)
             {
-                case RasterTyp.Nichts:
+                case RasterTyp.AutoExakt:
                     DistributionType = 0;
                     break;
-                case RasterTyp.EnglischerVerband:
+                case RasterTyp.AutoAngepasst:
                     DistributionType = 1;
                     break;
-                case RasterTyp.HochFormat:
+                case RasterTyp.VorgabeAbstand:
                     DistributionType = 2;
                     break;
-                case RasterTyp.QuerFormat:
+                case RasterTyp.VorgabeFelder:
                     DistributionType = 3;
                     break;
-                case RasterTyp.Quadratisch:
+                case RasterTyp.VorgabeAnker:
                     DistributionType = 0;
                     break;
                 default:
@@ -210,9 +210,9 @@ namespace Ixlavio.Isolink.Forms
         /// </summary>
         public static DtoGui DefaultValuesFromCalculation()
         {
-            // Defaults always come from a fresh calculation under RG10020, so RegulationType is 0
+            // Defaults always come from a fresh calculation under Zulassung, so RegulationType is 0
             // here.
-            DtoGui returnDto = new DtoGui(new CalcMain(TaRegulation.RG10020))
+            DtoGui returnDto = new DtoGui(new CalcMain(TaRegulation.Zulassung))
             {
                 SuppressWarnings = 0
             };
