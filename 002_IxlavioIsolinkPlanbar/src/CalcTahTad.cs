@@ -28,16 +28,16 @@ namespace Ixlavio.Isolink.Planbar {
             // Norm
             switch (dto.RegulationType) {
                 case 0: // ETA Zulassung
-                    Bemessung.Norm = TA2.TaRegulation.EtaZulassung;
+                    Bemessung.Norm = TA2.TaRegulation.Zulassung;
                     break;
                 case 1: // ETA Bemessung
-                    Bemessung.Norm = TA2.TaRegulation.EtaBemessung;
+                    Bemessung.Norm = TA2.TaRegulation.International;
                     break;
                 case 2: // ETA Günstig
-                    Bemessung.Norm = TA2.TaRegulation.EtaMehrwert;
+                    Bemessung.Norm = TA2.TaRegulation.InternationalFachwerk;
                     break;
                 default: // ETA Zulassung
-                    Bemessung.Norm = TA2.TaRegulation.EtaZulassung;
+                    Bemessung.Norm = TA2.TaRegulation.Zulassung;
                     break;
             }
             // Tragkonsole
@@ -81,19 +81,19 @@ namespace Ixlavio.Isolink.Planbar {
             switch (dto.DistributionType) {
                 // Unknown distribution codes fall back to the automatic grid, as code 0 does.
                 case 0: // GP AUTO
-                    Bemessung.Ankerverteilung.PassRaster = TA2.RasterTyp.AutomatikRaster;
+                    Bemessung.Ankerverteilung.PassRaster = TA2.RasterTyp.AutoExakt;
                     break;
                 case 1: // CUSTOM QUAD
-                    Bemessung.Ankerverteilung.PassRaster = TA2.RasterTyp.QuadRaster;
+                    Bemessung.Ankerverteilung.PassRaster = TA2.RasterTyp.AutoAngepasst;
                     break;
                 case 2: // CUSTOM RING
-                    Bemessung.Ankerverteilung.PassRaster = TA2.RasterTyp.RingRaster;
+                    Bemessung.Ankerverteilung.PassRaster = TA2.RasterTyp.VorgabeAbstand;
                     break;
                 case 3: // CUSTOM RING VARIABLE
-                    Bemessung.Ankerverteilung.PassRaster = TA2.RasterTyp.RingVariabel;
+                    Bemessung.Ankerverteilung.PassRaster = TA2.RasterTyp.VorgabeFelder;
                     break;
                 default: // GP AUTO
-                    Bemessung.Ankerverteilung.PassRaster = TA2.RasterTyp.AutomatikRaster;
+                    Bemessung.Ankerverteilung.PassRaster = TA2.RasterTyp.AutoExakt;
                     break;
             }
             // Spacings, field counts and minimum distances are always copied, even for the

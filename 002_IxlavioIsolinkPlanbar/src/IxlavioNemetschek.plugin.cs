@@ -8,7 +8,7 @@ using System.Linq;
 using System;
 using System.Globalization;
 using System.Threading;
-using Strings = Ixlavio.Isolink.Planbar.Properties.Resources;
+using Strings = Ixlavio.Isolink.Planbar.Strings;
 using System.Windows.Forms;
 
 namespace Ixlavio.Isolink.Planbar
@@ -90,13 +90,13 @@ namespace Ixlavio.Isolink.Planbar
             // fck is mapped to the strength class whose lower bound it reaches. For example, 32
             // gives C30/37 and any value from 50 up gives C50/60. Below 20, the default Beton is
             // kept.
-            if (fckVorsatz >= 20 && fckVorsatz < 25) betonVorsatz = new Beton(Concrete.C20_25);
-            if (fckVorsatz >= 25 && fckVorsatz < 30) betonVorsatz = new Beton(Concrete.C25_30);
-            if (fckVorsatz >= 30 && fckVorsatz < 35) betonVorsatz = new Beton(Concrete.C30_37);
-            if (fckVorsatz >= 35 && fckVorsatz < 40) betonVorsatz = new Beton(Concrete.C35_45);
-            if (fckVorsatz >= 40 && fckVorsatz < 45) betonVorsatz = new Beton(Concrete.C40_50);
-            if (fckVorsatz >= 45 && fckVorsatz < 50) betonVorsatz = new Beton(Concrete.C45_55);
-            if (fckVorsatz >= 50) betonVorsatz = new Beton(Concrete.C50_60);
+            if (fckVorsatz >= 20 && fckVorsatz < 25) betonVorsatz = new Beton(Concrete.C2025);
+            if (fckVorsatz >= 25 && fckVorsatz < 30) betonVorsatz = new Beton(Concrete.C2530);
+            if (fckVorsatz >= 30 && fckVorsatz < 35) betonVorsatz = new Beton(Concrete.C3037);
+            if (fckVorsatz >= 35 && fckVorsatz < 40) betonVorsatz = new Beton(Concrete.C3545);
+            if (fckVorsatz >= 40 && fckVorsatz < 45) betonVorsatz = new Beton(Concrete.C4050);
+            if (fckVorsatz >= 45 && fckVorsatz < 50) betonVorsatz = new Beton(Concrete.C4555);
+            if (fckVorsatz >= 50) betonVorsatz = new Beton(Concrete.C5060);
             Calc.Bemessung.Wand.BetonVorsatz = betonVorsatz;
             Calc.Bemessung.Belastung.Eigengewicht = nemElement.IPrecastLayers[indexOuterLayer].SpecificDensity;
             Calc.Bemessung.Wand.IstGestuetzt = nemElement.OuterLayerSupportType != NmOuterLayerSupportType.NmOLSTCantilever;
@@ -115,7 +115,7 @@ namespace Ixlavio.Isolink.Planbar
             // an in-situ concrete layer.
             Calc.Bemessung.Wand.DickeOrtbeton = 0;
             Calc.Bemessung.Wand.IstSandwich = true;
-            Calc.Bemessung.Wand.BetonOrtbeton = new Beton(Concrete.C20_25);
+            Calc.Bemessung.Wand.BetonOrtbeton = new Beton(Concrete.C2025);
             
 
             if (nemElement.PrecastElementType == NmPrecastElementType.NmPETMonoliteWall && nemElement.InSituConcreteLayer)
@@ -131,13 +131,13 @@ namespace Ixlavio.Isolink.Planbar
 
                         var betonOrtbeton = new Beton();
                         var fckOrtbeton = nemElement.IPrecastLayers[indexInSituConcrete].f_ck;
-                        if (fckOrtbeton >= 20 && fckOrtbeton < 25) betonOrtbeton = new Beton(Concrete.C20_25);
-                        if (fckOrtbeton >= 25 && fckOrtbeton < 30) betonOrtbeton = new Beton(Concrete.C25_30);
-                        if (fckOrtbeton >= 30 && fckOrtbeton < 35) betonOrtbeton = new Beton(Concrete.C30_37);
-                        if (fckOrtbeton >= 35 && fckOrtbeton < 40) betonOrtbeton = new Beton(Concrete.C35_45);
-                        if (fckOrtbeton >= 40 && fckOrtbeton < 45) betonOrtbeton = new Beton(Concrete.C40_50);
-                        if (fckOrtbeton >= 45 && fckOrtbeton < 50) betonOrtbeton = new Beton(Concrete.C45_55);
-                        if (fckOrtbeton >= 50) betonOrtbeton = new Beton(Concrete.C50_60);
+                        if (fckOrtbeton >= 20 && fckOrtbeton < 25) betonOrtbeton = new Beton(Concrete.C2025);
+                        if (fckOrtbeton >= 25 && fckOrtbeton < 30) betonOrtbeton = new Beton(Concrete.C2530);
+                        if (fckOrtbeton >= 30 && fckOrtbeton < 35) betonOrtbeton = new Beton(Concrete.C3037);
+                        if (fckOrtbeton >= 35 && fckOrtbeton < 40) betonOrtbeton = new Beton(Concrete.C3545);
+                        if (fckOrtbeton >= 40 && fckOrtbeton < 45) betonOrtbeton = new Beton(Concrete.C4050);
+                        if (fckOrtbeton >= 45 && fckOrtbeton < 50) betonOrtbeton = new Beton(Concrete.C4555);
+                        if (fckOrtbeton >= 50) betonOrtbeton = new Beton(Concrete.C5060);
                         Calc.Bemessung.Wand.BetonOrtbeton = betonOrtbeton;
                         break;
                     }
@@ -164,13 +164,13 @@ namespace Ixlavio.Isolink.Planbar
 
             var betonTrag = new Beton();
             var fckTrag = nemElement.IPrecastLayers[indexSupportLayer].f_ck;
-            if (fckTrag >= 20 && fckTrag < 25) betonTrag = new Beton(Concrete.C20_25);
-            if (fckTrag >= 25 && fckTrag < 30) betonTrag = new Beton(Concrete.C25_30);
-            if (fckTrag >= 30 && fckTrag < 35) betonTrag = new Beton(Concrete.C30_37);
-            if (fckTrag >= 35 && fckTrag < 40) betonTrag = new Beton(Concrete.C35_45);
-            if (fckTrag >= 40 && fckTrag < 45) betonTrag = new Beton(Concrete.C40_50);
-            if (fckTrag >= 45 && fckTrag < 50) betonTrag = new Beton(Concrete.C45_55);
-            if (fckTrag >= 50) betonTrag = new Beton(Concrete.C50_60);
+            if (fckTrag >= 20 && fckTrag < 25) betonTrag = new Beton(Concrete.C2025);
+            if (fckTrag >= 25 && fckTrag < 30) betonTrag = new Beton(Concrete.C2530);
+            if (fckTrag >= 30 && fckTrag < 35) betonTrag = new Beton(Concrete.C3037);
+            if (fckTrag >= 35 && fckTrag < 40) betonTrag = new Beton(Concrete.C3545);
+            if (fckTrag >= 40 && fckTrag < 45) betonTrag = new Beton(Concrete.C4050);
+            if (fckTrag >= 45 && fckTrag < 50) betonTrag = new Beton(Concrete.C4555);
+            if (fckTrag >= 50) betonTrag = new Beton(Concrete.C5060);
             Calc.Bemessung.Wand.BetonTrag = betonTrag;
 
             Calc.Bemessung.Wand.DickeTragFt = (int)Math.Round(nemElement.IPrecastLayers[indexSupportLayer].ThicknessOfLayer);
@@ -239,7 +239,7 @@ namespace Ixlavio.Isolink.Planbar
                 // difference.
                 switch (Calc.Bemessung.Ankerverteilung.PassRaster)
                 {
-                    case RasterTyp.RT_fixe_Abstaende:
+                    case RasterTyp.VorgabeAbstand:
                         if (Math.Abs(dataFromGui.AnchorSpacingHoriz - Calc.Bemessung.Ankerverteilung.Xgd) > PunktS.Toleranz ||
                             Math.Abs(dataFromGui.AnchorSpacingVert - Calc.Bemessung.Ankerverteilung.Ygd) > PunktS.Toleranz)
                         {
@@ -247,7 +247,7 @@ namespace Ixlavio.Isolink.Planbar
                         }
 
                         break;
-                    case RasterTyp.RT_fixe_Anzahl:
+                    case RasterTyp.VorgabeFelder:
                         if (dataFromGui.FieldsHorizontal != Calc.Bemessung.Ankerverteilung.NFelderX ||
                             dataFromGui.FieldsVertical != Calc.Bemessung.Ankerverteilung.NFelderY)
                         {
