@@ -1,0 +1,181 @@
+// Tests of the design engine TA2, run as a caller runs it: a 3000 × 2500 mm sandwich wall with a
+// 1000 × 1200 mm window, built by Wand below.
+using System.Collections.Generic;
+using System.Linq;
+using Ixlavio.Common.Geometrie;
+using TA2;
+using Xunit;
+
+namespace Tests
+{
+    public class EngineTests
+    {
+        private static PolygonS Rechteck(double x1, double y1, double x2, double y2)
+        {
+            return new PolygonS(new List<PunktS> { new PunktS(x1, y1), new PunktS(x2, y1), new PunktS(x2, y2), new PunktS(x1, y2) });
+        }
+
+        /// <summary>
+        /// Vorsatz 70, Dämmung 120, Tragschale 180 mm, C30/37, Fenster x 1000..2000, y 800..2000 in
+        /// beiden Schalen; Raster 600 × 500 mm bzw. 5 × 4 Felder.
+        /// </summary>
+        private static CalcMain Wand(bool gestuetzt, RasterTyp raster)
+        {
+            var calc = new CalcMain(TaRegulation.Zulassung)
+            {
+                VorsatzSchichtPoly = Rechteck(0, 0, 3000, 2500),
+                TragSchichtPoly = Rechteck(0, 0, 3000, 2500)
+            };
+            calc.VorsatzSchichtPoly.Aussparungen.Add(Rechteck(1000, 800, 2000, 2000));
+            calc.TragSchichtPoly.Aussparungen.Add(Rechteck(1000, 800, 2000, 2000));
+            calc.Wand.DickeVorsatz = 70;
+            calc.Wand.DickeDaemmung = 120;
+            calc.Wand.DickeTragFt = 180;
+            calc.Wand.IstGestuetzt = gestuetzt;
+            calc.Wand.BetonVorsatz = new Beton(Concrete.C3037);
+            calc.Wand.BetonTrag = new Beton(Concrete.C3037);
+            calc.Ankerverteilung.PassRaster = raster;
+            calc.Ankerverteilung.Xgd = 600;
+            calc.Ankerverteilung.Ygd = 500;
+            calc.Ankerverteilung.NFelderX = 5;
+            calc.Ankerverteilung.NFelderY = 4;
+            return calc;
+        }
+
+        [Fact]
+        public void BerechnenSetztAnkerInDieVorsatzschaleMitRandabstandUndNichtInsFenster()
+        {
+            CalcMain calc = Wand(true, RasterTyp.AutoExakt);
+            calc.Berechnen();
+
+            Assert.Empty(calc.AusgabeFehlerListe);
+            Assert.NotEmpty(calc.TaH.Positionen);
+            AnkerRaster r = calc.Ankerverteilung;
+            foreach (PunktS p in calc.TaH.Positionen)
+            {
+                Assert.True(OperationenPolygonS.Beinhaltet(calc.VorsatzSchichtPoly, p), $"{p.X}/{p.Y} liegt nicht in der Vorsatzschale");
+                Assert.InRange(p.X, r.MinXedL, 3000 - r.MinXedR);
+                Assert.InRange(p.Y, r.MinYedU, 2500 - r.MinYedO);
+                Assert.True(p.X <= 1000 - r.MinXedOeffnung || p.X >= 2000 + r.MinXedOeffnung || p.Y <= 800 - r.MinYedOeffnung || p.Y >= 2000 + r.MinYedOeffnung,
+                    $"{p.X}/{p.Y} hält den Randabstand zum Fenster nicht ein");
+            }
+            // Einbindung 70 in die Vorsatzschale + 120 Dämmung + 70 in die Tragschale.
+            Assert.StartsWith("C-EH-D12-L260", calc.TaH.Bezeichnung);
+            Assert.Equal(260, calc.TaH.Laenge);
+            Assert.Empty(calc.TaD.Positionen); // gestützt: nur Horizontalanker
+        }
+
+        [Fact]
+        public void UngestuetzteWandBekommtDiagonalanker()
+        {
+            CalcMain calc = Wand(false, RasterTyp.AutoExakt);
+            calc.Berechnen();
+
+            Assert.Empty(calc.AusgabeFehlerListe);
+            Assert.True(calc.TaD.Positionen.Count >= calc.TaD.AnzahlErforderlichStueck, $"{calc.TaD.Positionen.Count} < {calc.TaD.AnzahlErforderlichStueck}");
+            Assert.True(calc.TaD.AnzahlErforderlichStueck >= 2);
+            Assert.All(calc.TaD.Positionen, p => Assert.True(OperationenPolygonS.Beinhaltet(calc.VorsatzSchichtPoly, p)));
+            Assert.StartsWith("C-ED", calc.TaD.Bezeichnung);
+        }
+
+        [Fact]
+        public void VorgabeAnkerLaeuftOhneO077DurchDieTriangulation()
+        {
+            CalcMain auto = Wand(true, RasterTyp.AutoExakt);
+            auto.Berechnen();
+            CalcMain calc = Wand(true, RasterTyp.VorgabeAnker);
+            calc.Ankerverteilung.TahPositionen = auto.TaH.Positionen.Select(p => new PunktS(p)).ToList();
+
+            calc.Berechnen();
+
+            Assert.DoesNotContain("O-077", calc.AusgabeWarnListe);
+            Assert.Empty(calc.AusgabeFehlerListe);
+            Assert.Equal(auto.TaH.Positionen, calc.TaH.Positionen);
+        }
+
+        /// <summary>
+        /// Die unterste Reihe und die linke Spalte liegen abseits des Fensters. Bei VorgabeFelder
+        /// teilen 5 × 4 Felder die Wand zwischen den Randabständen von 100 mm: 2800 / 5 und 2300 / 4.
+        /// </summary>
+        [Theory]
+        [InlineData(RasterTyp.VorgabeAbstand, 600, 500)]
+        [InlineData(RasterTyp.VorgabeFelder, 560, 575)]
+        public void VorgegebenesRasterWirdEingehalten(RasterTyp raster, double abstandX, double abstandY)
+        {
+            CalcMain calc = Wand(true, raster);
+            calc.Berechnen();
+
+            Assert.Empty(calc.AusgabeFehlerListe);
+            List<PunktS> anker = calc.TaH.Positionen;
+            List<double> reihe = anker.Where(p => p.Y == anker.Min(q => q.Y)).Select(p => p.X).OrderBy(x => x).ToList();
+            List<double> spalte = anker.Where(p => p.X == anker.Min(q => q.X)).Select(p => p.Y).OrderBy(y => y).ToList();
+            Assert.All(reihe.Skip(1).Zip(reihe, (b, a) => b - a), d => Assert.Equal(abstandX, d, 6));
+            Assert.All(spalte.Skip(1).Zip(spalte, (b, a) => b - a), d => Assert.Equal(abstandY, d, 6));
+            if (raster == RasterTyp.VorgabeFelder)
+            {
+                Assert.Equal(5, reihe.Count - 1);
+                Assert.Equal(4, spalte.Count - 1);
+            }
+        }
+
+        [Theory]
+        [InlineData(true, "I-003")]
+        [InlineData(false, "I-006")]
+        public void EingabenCheckMeldetEntarteteSchicht(bool vorsatz, string meldung)
+        {
+            CalcMain calc = Wand(true, RasterTyp.AutoExakt);
+            var linie = new PolygonS(new List<PunktS> { new PunktS(0, 0), new PunktS(1500, 0), new PunktS(3000, 0) });
+            if (vorsatz) calc.VorsatzSchichtPoly = linie;
+            else calc.TragSchichtPoly = linie;
+
+            calc.EingabenCheck();
+
+            Assert.Equal(new[] { meldung }, calc.EingabeFehlerListe);
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ZuDuenneVorsatzschaleIstFehlerOderWirdAngehoben(bool autoCorrect)
+        {
+            CalcMain calc = Wand(true, RasterTyp.AutoExakt);
+            calc.Wand.DickeVorsatz = 40; // Mindestdicke nach Zulassung: 60
+
+            calc.EingabenCheck(autoCorrect);
+
+            Assert.Equal(autoCorrect, calc.EingabeWarnListe.Contains("I-026"));
+            Assert.Equal(!autoCorrect, calc.EingabeFehlerListe.Contains("I-026"));
+            Assert.Equal(autoCorrect ? 60 : 40, calc.Wand.DickeVorsatz);
+        }
+
+        [Fact]
+        public void KonverterZeigtDieBeschreibung()
+        {
+            var konverter = new EnumBeschreibungTypKonverter(typeof(RasterTyp));
+            Assert.Equal("Vorgabe Felderanzahl", konverter.ConvertToString(RasterTyp.VorgabeFelder));
+        }
+
+        /// <summary>
+        /// Zwei Anker bei y = 0 und 200, Last bei y = 150: Schwerpunkt 100, eZ = 50, Iy = 2 · 100² =
+        /// 20000, Kraft im äußeren Anker N · 50 · 100 / 20000 = N / 4.
+        /// </summary>
+        [Fact]
+        public void BiegungVerteiltDieNormalkraftUeberDieHebelarme()
+        {
+            var anker = new ThermoankerTaH
+            {
+                WiderstandZug = 1000,
+                WiderstandDruck = 2000,
+                Positionen = new List<PunktS> { new PunktS(0, 0), new PunktS(0, 200) }
+            };
+            var biegung = new CheckBiegung(anker, 2000, 6000, new PunktS(0, 150));
+
+            biegung.Berechne();
+
+            Assert.Equal(20000, biegung.Iy, 6);
+            Assert.Equal(0.5, biegung.EtaZug, 6);
+            Assert.Equal(0.75, biegung.EtaDruck, 6);
+            Assert.True(biegung.IstOk);
+        }
+    }
+}
