@@ -121,15 +121,9 @@ namespace Ixlavio.Common.Geometrie
         /// </summary>
         public static Orientierung Drehsinn(PolygonS p)
         {
-            int n = AnzahlEcken(p.Punkte);
-            double flaeche = 0, umfang = 0;
-            for (int i = 0, j = n - 1; i < n; j = i++)
-            {
-                PunktS a = p.Punkte[j], b = p.Punkte[i];
-                flaeche += ((a.X - p.Punkte[0].X) * (b.Y - p.Punkte[0].Y) - (b.X - p.Punkte[0].X) * (a.Y - p.Punkte[0].Y)) / 2;
-                umfang += OperationenPunktS.AbstandZu(a, b);
-            }
-            if (2 * Math.Abs(flaeche) <= PunktS.Toleranz * umfang)
+            List<PunktS> ring = p.Punkte.GetRange(0, AnzahlEcken(p.Punkte));
+            double flaeche = SignierteFlaeche(ring);
+            if (2 * Math.Abs(flaeche) <= PunktS.Toleranz * Umfang(ring))
             {
                 return Orientierung.Kollinear;
             }
@@ -464,6 +458,34 @@ namespace Ixlavio.Common.Geometrie
         #region Hilfsfunktionen
 
         /// <summary>
+        /// Vorzeichenbehaftete Fläche eines offenen Rings (Gaußsche Trapezformel, positiv gegen den Uhrzeigersinn).
+        /// </summary>
+        internal static double SignierteFlaeche(List<PunktS> ring)
+        {
+            double summe = 0;
+            for (int i = 0; i < ring.Count; i++)
+            {
+                PunktS a = ring[i];
+                PunktS b = ring[(i + 1) % ring.Count];
+                summe += (a.X - ring[0].X) * (b.Y - ring[0].Y) - (b.X - ring[0].X) * (a.Y - ring[0].Y);
+            }
+            return summe / 2;
+        }
+
+        /// <summary>
+        /// Umfang eines offenen Rings.
+        /// </summary>
+        internal static double Umfang(List<PunktS> ring)
+        {
+            double summe = 0;
+            for (int i = 0; i < ring.Count; i++)
+            {
+                summe += OperationenPunktS.AbstandZu(ring[i], ring[(i + 1) % ring.Count]);
+            }
+            return summe;
+        }
+
+        /// <summary>
         /// Anzahl der Ecken ohne den wiederholten Schlusspunkt.
         /// </summary>
         private static int AnzahlEcken(List<PunktS> punkte)
@@ -570,7 +592,7 @@ namespace Ixlavio.Common.Geometrie
         /// Kreuzen sich die Strecken [a, b] und [c, d] echt, d. h. liegen die Endpunkte jeder Strecke
         /// mehr als die Toleranz beidseits der Geraden der anderen?
         /// </summary>
-        private static bool KreuzenSichEcht(PunktS a, PunktS b, PunktS c, PunktS d)
+        internal static bool KreuzenSichEcht(PunktS a, PunktS b, PunktS c, PunktS d)
         {
             return !(Math.Max(a.X, b.X) < Math.Min(c.X, d.X) || Math.Max(c.X, d.X) < Math.Min(a.X, b.X)
                     || Math.Max(a.Y, b.Y) < Math.Min(c.Y, d.Y) || Math.Max(c.Y, d.Y) < Math.Min(a.Y, b.Y))

@@ -166,7 +166,7 @@ namespace Ixlavio.Common.Geometrie
                 bool lochGeschlossen = loch.IstGeschlossen();
                 List<PunktS> lochRing = OffenerRing(loch.Punkte);
                 BereinigeRing(lochRing);
-                if (lochRing.Count < 3 || Math.Abs(SignierteFlaeche(lochRing)) <= PunktS.Toleranz * Umfang(lochRing))
+                if (lochRing.Count < 3 || Math.Abs(OperationenPolygonS.SignierteFlaeche(lochRing)) <= PunktS.Toleranz * OperationenPolygonS.Umfang(lochRing))
                 {
                     Aussparungen.Remove(loch);
                     continue;
@@ -338,8 +338,8 @@ namespace Ixlavio.Common.Geometrie
                 lauf.Reverse();
                 List<int> rueckwaerts = new List<int>(ohneLauf);
                 rueckwaerts.InsertRange(stelle, lauf);
-                ordnung = SignierteFlaeche(rueckwaerts.Select(i => ring[i]).ToList())
-                    > SignierteFlaeche(vorwaerts.Select(i => ring[i]).ToList()) ? rueckwaerts : vorwaerts;
+                ordnung = OperationenPolygonS.SignierteFlaeche(rueckwaerts.Select(i => ring[i]).ToList())
+                    > OperationenPolygonS.SignierteFlaeche(vorwaerts.Select(i => ring[i]).ToList()) ? rueckwaerts : vorwaerts;
             }
             ring = ordnung.Select(i => ring[i]).ToList();
 
@@ -428,34 +428,6 @@ namespace Ixlavio.Common.Geometrie
         }
 
         /// <summary>
-        /// Vorzeichenbehaftete Fläche eines offenen Rings (Gaußsche Trapezformel, positiv gegen den Uhrzeigersinn).
-        /// </summary>
-        private static double SignierteFlaeche(List<PunktS> ring)
-        {
-            double summe = 0;
-            for (int i = 0; i < ring.Count; i++)
-            {
-                PunktS a = ring[i];
-                PunktS b = ring[(i + 1) % ring.Count];
-                summe += (a.X - ring[0].X) * (b.Y - ring[0].Y) - (b.X - ring[0].X) * (a.Y - ring[0].Y);
-            }
-            return summe / 2;
-        }
-
-        /// <summary>
-        /// Umfang eines offenen Rings.
-        /// </summary>
-        private static double Umfang(List<PunktS> ring)
-        {
-            double summe = 0;
-            for (int i = 0; i < ring.Count; i++)
-            {
-                summe += OperationenPunktS.AbstandZu(ring[i], ring[(i + 1) % ring.Count]);
-            }
-            return summe;
-        }
-
-        /// <summary>
         /// Berühren oder schneiden sich die Strecken [a1, a2] und [b1, b2]?
         /// </summary>
         private static bool StreckenBeruehrenSich(PunktS a1, PunktS a2, PunktS b1, PunktS b2)
@@ -466,15 +438,7 @@ namespace Ixlavio.Common.Geometrie
                 return true;
             }
             // Kein Endpunkt liegt nahe der anderen Strecke, also reicht ein echter Schnitt über die Vorzeichen.
-            return Seite(a1, a2, b1) * Seite(a1, a2, b2) < 0 && Seite(b1, b2, a1) * Seite(b1, b2, a2) < 0;
-        }
-
-        /// <summary>
-        /// Vorzeichen der Lage von p zur Geraden durch a und b (+1 links, -1 rechts).
-        /// </summary>
-        private static int Seite(PunktS a, PunktS b, PunktS p)
-        {
-            return Math.Sign((b.X - a.X) * (p.Y - a.Y) - (b.Y - a.Y) * (p.X - a.X));
+            return OperationenPolygonS.KreuzenSichEcht(a1, a2, b1, b2);
         }
 
         /// <summary>
@@ -493,7 +457,7 @@ namespace Ixlavio.Common.Geometrie
             PunktS a = k1.Punkt1!, b = k1.Punkt2!, c = k2.Punkt1!, d = k2.Punkt2!;
             double laenge = OperationenPunktS.AbstandZu(a, b);
             // Kollinear: c und d liegen höchstens um die Toleranz neben der Geraden durch a und b.
-            if (Math.Abs(Kreuz(a, b, c)) / laenge > PunktS.Toleranz || Math.Abs(Kreuz(a, b, d)) / laenge > PunktS.Toleranz)
+            if (Math.Abs(OperationenPolygonS.GetKollinearFaktor(a, b, c)) / laenge > PunktS.Toleranz || Math.Abs(OperationenPolygonS.GetKollinearFaktor(a, b, d)) / laenge > PunktS.Toleranz)
             {
                 return null;
             }
@@ -506,14 +470,6 @@ namespace Ixlavio.Common.Geometrie
             PunktS anfang = alle.OrderBy(p => Parameter(p, a, b)).First();
             PunktS ende = alle.OrderBy(p => Parameter(p, a, b)).Last();
             return new LinieS(new PunktS(anfang), new PunktS(ende));
-        }
-
-        /// <summary>
-        /// Kreuzprodukt (b − a) × (p − a).
-        /// </summary>
-        private static double Kreuz(PunktS a, PunktS b, PunktS p)
-        {
-            return (b.X - a.X) * (p.Y - a.Y) - (b.Y - a.Y) * (p.X - a.X);
         }
 
         /// <summary>
