@@ -7,6 +7,7 @@ namespace Tests
     /// <summary>
     /// Einstellungen des Dialogs: JSON-Speicherung, Standardwerte und Übernahme aus dem Dialog.
     /// </summary>
+    [Collection("Fenster")]
     public class DialogTests
     {
         [Fact]
