@@ -38,6 +38,25 @@ namespace Tests
             Assert.Empty(wand.Error_Strings);
         }
 
+        [Fact]
+        public void EinstellungenGehenUeberDieBerechnungUnveraendertZurueck()
+        {
+            INmPrecastElementAttributes wand = Beispielwand();
+            DtoGui einstellungen = Einstellungen(wand);
+            einstellungen.RegulationType = 1;
+            einstellungen.DistributionType = 2;
+            einstellungen.AnchorSpacingHoriz = 600;
+            einstellungen.AnchorSpacingVert = 500;
+            einstellungen.SuppressWarnings = 1;
+            wand.GUI_String = DtoGui.SerializeAsJson(einstellungen);
+
+            new IxlavioNemetscheck().Calculation(ref wand);
+
+            DtoGui zurueck = Einstellungen(wand);
+            Assert.Equal(new[] { 1, 2, 1 }, new[] { zurueck.RegulationType, zurueck.DistributionType, zurueck.SuppressWarnings });
+            Assert.Equal(new[] { 600.0, 500.0 }, new[] { zurueck.AnchorSpacingHoriz, zurueck.AnchorSpacingVert });
+        }
+
         [Theory]
         [InlineData("TA-X", 3, "I-016")]
         [InlineData("C-H", 1, "I-023")]
