@@ -351,11 +351,11 @@ namespace Ixlavio.Common.Geometrie
         }
 
         /// <summary>
-        /// Rundet X und Y aller Punkte des äußeren Rings und der Löcher (neue Punktobjekte).
+        /// Rundet alle Punkte des äußeren Rings und der Löcher (neue Punktobjekte).
         /// </summary>
         public void RundeAllePunkte(int stellen = 0)
         {
-            Punkte = Punkte.Select(p => new PunktS(Math.Round(p.X, stellen), Math.Round(p.Y, stellen), p.Z)).ToList();
+            Punkte = Punkte.Select(p => p.Round(stellen)).ToList();
             foreach (PolygonS loch in Aussparungen)
             {
                 loch.RundeAllePunkte(stellen);
