@@ -106,7 +106,7 @@ namespace Ixlavio.Common.Geometrie
         /// </summary>
         public static Orientierung GetOrientierung(PunktS a, PunktS b, PunktS c)
         {
-            double kreuz = (b.X - a.X) * (c.Y - b.Y) - (b.Y - a.Y) * (c.X - b.X);
+            double kreuz = GetKollinearFaktor(a, b, c);
             double laenge = OperationenPunktS.AbstandZu(a, c);
             if (laenge <= PunktS.Toleranz || Math.Abs(kreuz) / laenge <= PunktS.Toleranz)
             {
@@ -159,7 +159,7 @@ namespace Ixlavio.Common.Geometrie
         /// </summary>
         public static bool IstPunktAmRand(PolygonS p, PunktS pt)
         {
-            return AmRing(p.Punkte, pt) || p.Aussparungen.Any(loch => AmRing(loch.Punkte, pt));
+            return Lage(p.Punkte, pt) == 0 || p.Aussparungen.Any(loch => Lage(loch.Punkte, pt) == 0);
         }
 
         /// <summary>
@@ -488,7 +488,7 @@ namespace Ixlavio.Common.Geometrie
         /// <summary>
         /// Anzahl der Ecken ohne den wiederholten Schlusspunkt.
         /// </summary>
-        private static int AnzahlEcken(List<PunktS> punkte)
+        internal static int AnzahlEcken(List<PunktS> punkte)
         {
             return punkte.Count >= 2 && punkte[0] == punkte[punkte.Count - 1] ? punkte.Count - 1 : punkte.Count;
         }
@@ -568,27 +568,6 @@ namespace Ixlavio.Common.Geometrie
         }
 
         /// <summary>
-        /// Liegt der Punkt innerhalb der Toleranz auf einer Kante des Rings (einschließlich Schlusskante)?
-        /// </summary>
-        private static bool AmRing(List<PunktS> punkte, PunktS pt)
-        {
-            double tol = PunktS.Toleranz;
-            if (punkte.Count == 0 || Ausserhalb(GetKasten(punkte), pt, tol))
-            {
-                return false;
-            }
-            int n = AnzahlEcken(punkte);
-            for (int i = 0, j = n - 1; i < n; j = i++)
-            {
-                if (NaheStrecke(pt, punkte[j], punkte[i], tol) && OperationenPunktS.AufLinie(pt, punkte[j], punkte[i]))
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
-        /// <summary>
         /// Kreuzen sich die Strecken [a, b] und [c, d] echt, d. h. liegen die Endpunkte jeder Strecke
         /// mehr als die Toleranz beidseits der Geraden der anderen?
         /// </summary>
@@ -639,17 +618,7 @@ namespace Ixlavio.Common.Geometrie
                     xs.Add(a.X + (y - a.Y) * (b.X - a.X) / (b.Y - a.Y));
                 }
             }
-            // Einfügesortierung: meist nur zwei Schnittstellen.
-            for (int i = 1; i < xs.Count; i++)
-            {
-                double x = xs[i];
-                int j = i - 1;
-                for (; j >= 0 && xs[j] > x; j--)
-                {
-                    xs[j + 1] = xs[j];
-                }
-                xs[j + 1] = x;
-            }
+            xs.Sort();
             for (int i = 0; i + 1 < xs.Count; i += 2)
             {
                 ziel.Add((xs[i], xs[i + 1]));

@@ -275,8 +275,9 @@ namespace Ixlavio.Common.Geometrie
                 {
                     continue;
                 }
-                PunktS anfang = aufKante.OrderBy(p => Parameter(p, k.Punkt1!, k.Punkt2!)).First();
-                PunktS ende = aufKante.OrderBy(p => Parameter(p, k.Punkt1!, k.Punkt2!)).Last();
+                List<PunktS> entlang = aufKante.OrderBy(p => Parameter(p, k.Punkt1!, k.Punkt2!)).ToList();
+                PunktS anfang = entlang[0];
+                PunktS ende = entlang[entlang.Count - 1];
                 if (anfang != ende)
                 {
                     ergebnis.Add(new LinieS(new PunktS(anfang), new PunktS(ende)));
@@ -367,12 +368,7 @@ namespace Ixlavio.Common.Geometrie
         /// </summary>
         private static List<PunktS> OffenerRing(List<PunktS> punkte)
         {
-            var ring = new List<PunktS>(punkte);
-            if (ring.Count >= 2 && ring[0] == ring[ring.Count - 1])
-            {
-                ring.RemoveAt(ring.Count - 1);
-            }
-            return ring;
+            return punkte.GetRange(0, OperationenPolygonS.AnzahlEcken(punkte));
         }
 
         /// <summary>
@@ -466,9 +462,9 @@ namespace Ixlavio.Common.Geometrie
             {
                 return null;
             }
-            var alle = new List<PunktS> { a, b, c, d };
-            PunktS anfang = alle.OrderBy(p => Parameter(p, a, b)).First();
-            PunktS ende = alle.OrderBy(p => Parameter(p, a, b)).Last();
+            List<PunktS> entlang = new List<PunktS> { a, b, c, d }.OrderBy(p => Parameter(p, a, b)).ToList();
+            PunktS anfang = entlang[0];
+            PunktS ende = entlang[3];
             return new LinieS(new PunktS(anfang), new PunktS(ende));
         }
 
