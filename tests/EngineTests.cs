@@ -4,17 +4,13 @@ using System.Collections.Generic;
 using System.Linq;
 using Ixlavio.Common.Geometrie;
 using TA2;
+using static Tests.GeometrieTests;
 using Xunit;
 
 namespace Tests
 {
     public class EngineTests
     {
-        private static PolygonS Rechteck(double x1, double y1, double x2, double y2)
-        {
-            return new PolygonS(new List<PunktS> { new PunktS(x1, y1), new PunktS(x2, y1), new PunktS(x2, y2), new PunktS(x1, y2) });
-        }
-
         /// <summary>
         /// Vorsatz 70, Dämmung 120, Tragschale 180 mm, C30/37, Fenster x 1000..2000, y 800..2000 in
         /// beiden Schalen; Raster 600 × 500 mm bzw. 5 × 4 Felder.

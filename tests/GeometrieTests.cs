@@ -10,7 +10,7 @@ namespace Tests
         /// <summary>
         /// Rechteck gegen den Uhrzeigersinn, offen.
         /// </summary>
-        private static PolygonS Rechteck(double x1, double y1, double x2, double y2)
+        internal static PolygonS Rechteck(double x1, double y1, double x2, double y2)
         {
             return new PolygonS(new List<PunktS> { new PunktS(x1, y1), new PunktS(x2, y1), new PunktS(x2, y2), new PunktS(x1, y2) });
         }
