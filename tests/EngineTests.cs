@@ -1,7 +1,9 @@
 // Tests of the design engine TA2, run as a caller runs it: a 3000 × 2500 mm sandwich wall with a
 // 1000 × 1200 mm window, built by Wand below.
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using Ixlavio.Common.Geometrie;
 using TA2;
 using static Tests.GeometrieTests;
@@ -172,6 +174,56 @@ namespace Tests
             Assert.Equal(0.5, biegung.EtaZug, 6);
             Assert.Equal(0.75, biegung.EtaDruck, 6);
             Assert.True(biegung.IstOk);
+
+            biegung.LastPkt = new PunktS(0, 100); // Last im Schwerpunkt: kein Moment
+            biegung.Berechne();
+            Assert.Equal(0, biegung.EtaZug, 6);
+            Assert.Equal(0, biegung.EtaDruck, 6);
+        }
+
+        [Fact]
+        public void BetonklasseWirdBegrenztUndZahlenSindKeinName()
+        {
+            var beton = new Beton((Concrete)9);
+            Assert.Equal(Concrete.C5060, beton.BetonKlasse);
+            Assert.Equal(50, beton.Fck);
+
+            var zahl = new Beton("2530");
+            var hinweise = new List<string>();
+            zahl.EingabenCheck(hinweise);
+            Assert.Equal(new[] { "I-013" }, hinweise);
+            Assert.Equal(Concrete.C2025, zahl.BetonKlasse);
+        }
+
+        [Fact]
+        public void KopienRechnenWieDasMuster()
+        {
+            CalcMain calc = Wand(false, RasterTyp.AutoExakt);
+            calc.Berechnen();
+
+            var tah = new ThermoankerTaH(calc.TaH);
+            tah.SetAlleWiderstaende();
+            Assert.Equal(calc.TaH.WiderstandZug, tah.WiderstandZug, 6);
+            Assert.Equal(500, new ThermoankerTaD(calc.TaD).MaxExzentrizitaetSchwerPktVorsatz);
+            Assert.Equal(calc.TaH.Querschnitt.Ata, new KreisQuerschnitt(calc.TaH.Querschnitt).Ata, 6);
+        }
+
+        private static T Gelesen<T>(T muster)
+        {
+            var serializer = new DataContractSerializer(typeof(T));
+            var strom = new MemoryStream();
+            serializer.WriteObject(strom, muster);
+            strom.Position = 0;
+            return (T)serializer.ReadObject(strom);
+        }
+
+        [Fact]
+        public void GeleseneQuerschnitteUndMaterialienRechnen()
+        {
+            Assert.Equal(12, Gelesen(new KreisQuerschnitt(12)).Durchmesser);
+            CombarMat material = Gelesen(new CombarMat());
+            Assert.Equal(3.05 / 1.5, material.Fbd[20], 6);
+            Assert.Equal(3.05, material.Fbk[20], 6);
         }
     }
 }

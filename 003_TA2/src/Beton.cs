@@ -32,8 +32,8 @@ namespace TA2
             get { return this._betonKlasse; }
             set
             {
-                // The two bounds checks are overwritten by the assignment that follows, so the
-                // stored class is always the value passed in.
+                // Classes below C20/25 or above C50/60 are clamped to the nearest bound.
+                this._betonKlasse = value;
                 if (value < Concrete.C2025)
                 {
                     this._betonKlasse = Concrete.C2025;
@@ -43,9 +43,7 @@ namespace TA2
                 {
                     this._betonKlasse = Concrete.C5060;
                 }
-                this._betonKlasse = value;
 
-                // Classes outside C20/25 to C50/60 fall to the default branch and give Fck 0.
                 switch (this._betonKlasse)
                 {
                     case Concrete.C2025:
@@ -177,9 +175,11 @@ namespace TA2
          "");  // nur zahlen und buchstaben behalten
                 betonKlasseRgxBereinigt = betonKlasseRgxBereinigt.ToUpper();
                 betonKlasseRgxBereinigt = betonKlasseRgxBereinigt.Replace("WU", "");
-                // Enum.Parse also accepts digit strings and maps them to the numeric enum value.
-                // Old "B" names only parse if the enum has members with those names.
+                // Enum.Parse also accepts digit strings and maps them to the numeric enum value;
+                // a number that names no class counts as not parsed. Old "B" names only parse if
+                // the enum has members with those names.
                 enumAlt = (Concrete)Enum.Parse(typeof(Concrete), betonKlasseRgxBereinigt, true);
+                success = Enum.IsDefined(typeof(Concrete), enumAlt);
             }
             catch (Exception)
             {

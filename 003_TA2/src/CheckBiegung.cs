@@ -61,14 +61,16 @@ namespace TA2 {
             LastPkt = schwPkt;
         }
         /// <summary>
-        /// Does nothing when there are no positions, so IstOk keeps its previous value. EtaZug and
-        /// EtaDruck are never reset, so a second call starts from the old maxima.
+        /// Does nothing when there are no positions, so IstOk, EtaZug and EtaDruck keep their
+        /// previous values; otherwise each call starts again from zero.
         /// </summary>
         public void Berechne() {
             if (Anker.Positionen == null || Anker.Positionen.Count <= 0) {
                 return;
             }
             IstOk = true;
+            EtaZug = 0.0;
+            EtaDruck = 0.0;
             // Eccentricities and second moments refer to the centroid of the connector positions,
             // not to any wall axis.
             TahSwPkt = OperationenPunktS.MittelPunkt(Anker.Positionen);

@@ -81,11 +81,11 @@ namespace TA2
 
         /// <summary>
         /// XmlIgnore has no effect on a private field. With no DataMember, these tables are left
-        /// out of data contract serialization, and a deserialized instance skips field
-        /// initializers, so the dictionaries are null.
+        /// out of data contract serialization; they are static, so a deserialized instance, which
+        /// skips field initializers, still has them.
         /// </summary>
         [XmlIgnore]
-        private Dictionary<int, double> _fbkGut = new Dictionary<int, double>()
+        private static readonly Dictionary<int, double> _fbkGut = new Dictionary<int, double>()
         {
             {20, 3.05},
             {25, 3.39},
@@ -97,7 +97,7 @@ namespace TA2
         };
 
         [XmlIgnore]
-        private Dictionary<int, double> _fbkMaessig = new Dictionary<int, double>()
+        private static readonly Dictionary<int, double> _fbkMaessig = new Dictionary<int, double>()
         {
             {20, 2.3},
             {25, 2.67},

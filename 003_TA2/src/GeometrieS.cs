@@ -85,7 +85,7 @@ namespace TA2 {
         /// Only 12 mm is allowed. Other values leave the diameter as it was, and the derived values
         /// are still recomputed from it.
         /// </summary>
-        private readonly double[] _erlaubteDurchmesser = { 12 };
+        private static readonly double[] _erlaubteDurchmesser = { 12 };
         [DataMember]
         public double Durchmesser {
             get => _durchmesser;
@@ -115,8 +115,8 @@ namespace TA2 {
         public KreisQuerschnitt() {
         }
         public KreisQuerschnitt(KreisQuerschnitt musterQuerschnitt) {
-            // Copies only the field, so Ata, Ita and Wta stay 0 in the copy.
-            _durchmesser = musterQuerschnitt.Durchmesser;
+            // Goes through the setter, so Ata, Ita and Wta are computed for the copy.
+            Durchmesser = musterQuerschnitt.Durchmesser;
         }
 
         /// <summary>

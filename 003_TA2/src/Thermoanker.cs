@@ -30,7 +30,8 @@ namespace TA2
             {
                 _norm = value;
                 // Setting Norm only sets the minimum embedment depths. The maximum effective bond
-                // lengths are set by the calculation constructor alone.
+                // lengths are set by the calculation constructor and taken over by the copy
+                // constructor.
                 switch (_norm)
                 {
                     case TaRegulation.Zulassung:
@@ -249,10 +250,10 @@ namespace TA2
             MaxAuslastungEndZug = muster.MaxAuslastungEndZug;
             MaxAuslastungEndDruck = muster.MaxAuslastungEndDruck;
             MaxAuslastungBauzustand = muster.MaxAuslastungBauzustand;
-            // Only the minimum depths are taken over from the pattern. The maximum bond lengths
-            // keep their default of 0.
             AbsMinEinbindetiefeVs = muster.AbsMinEinbindetiefeVs;
             AbsMinEinbindetiefeTs = muster.AbsMinEinbindetiefeTs;
+            AbsMaxEffVerbundlaengeVs = muster.AbsMaxEffVerbundlaengeVs;
+            AbsMaxEffVerbundlaengeTs = muster.AbsMaxEffVerbundlaengeTs;
         }
 
         public void Zuruecksetzen()

@@ -41,6 +41,7 @@ namespace TA2
         public ThermoankerTaD(ThermoankerTaD muster) : base(muster)
         {
             MaxAbstandVerformPkt = muster.MaxAbstandVerformPkt;
+            MaxExzentrizitaetSchwerPktVorsatz = muster.MaxExzentrizitaetSchwerPktVorsatz;
             EinwirkungNormalkraftAusGewicht = muster.EinwirkungNormalkraftAusGewicht;
         }
 

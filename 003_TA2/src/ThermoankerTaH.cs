@@ -407,9 +407,8 @@ namespace TA2
             {
                 FuehreNachweiseInternational();
             }
-            // Because && binds tighter than ==, this compares alterStatus with (StatusEndzustand
-            // && StatusBauzustand).
-            return alterStatus == StatusEndzustand && StatusBauzustand;
+            // Passed when the combined end and construction status is the same as before.
+            return alterStatus == (StatusEndzustand && StatusBauzustand);
         }
 
         internal bool BerechneZusatzEinwirkungAusExzentrizitaet()

@@ -255,9 +255,9 @@ namespace TA2
         {
             Beton erg = Beton.Minimum(BetonVorsatz, BetonTrag);
 
-            // The cast-in-place concrete only counts when it has a strength above zero, so an
-            // unset grade cannot pull the minimum down.
-            if (BetonOrtbeton.Fck > 0)
+            // The cast-in-place concrete only counts for a double wall and when it has a strength
+            // above zero, so an unset grade cannot pull the minimum down.
+            if (!IstSandwich && BetonOrtbeton.Fck > 0)
             {
                 erg = Beton.Minimum(erg, BetonOrtbeton);
             }
