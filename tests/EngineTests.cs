@@ -87,6 +87,51 @@ namespace Tests
             Assert.DoesNotContain("O-077", calc.AusgabeWarnListe);
             Assert.Empty(calc.AusgabeFehlerListe);
             Assert.Equal(auto.TaH.Positionen, calc.TaH.Positionen);
+            // Maßgebend ist der Anker 1090/315. Nach links misst er bis zum Einzugspolygon von
+            // 275/315, das weniger als 10 % von dessen Rasterzelle abweicht: (1090 - 275) / 2.
+            Assert.Equal(407.5, calc.Ankerverteilung.VorhMaxRandLinksHoriz, 6);
+        }
+
+        /// <summary>
+        /// Anker in einer Reihe im Abstand 400 ergeben das Raster in x; drei verstreute Anker
+        /// lassen ein Dreieck ohne Anker und ohne Randkante entstehen.
+        /// </summary>
+        [Fact]
+        public void VorgabeAnkerInEinerReiheUndVerstreut()
+        {
+            CalcMain reihe = Wand(true, RasterTyp.VorgabeAnker);
+            reihe.Ankerverteilung.TahPositionen = Enumerable.Range(0, 7).Select(i => new PunktS(300 + 400 * i, 400)).ToList();
+            reihe.Berechnen();
+            Assert.Equal(400, reihe.Ankerverteilung.Xgd);
+            Assert.Equal(6, reihe.Ankerverteilung.NFelderX);
+
+            CalcMain verstreut = Wand(true, RasterTyp.VorgabeAnker);
+            verstreut.Ankerverteilung.TahPositionen = new List<PunktS> { new PunktS(500, 300), new PunktS(1000, 600), new PunktS(2800, 1800) };
+            verstreut.Berechnen();
+            Assert.DoesNotContain("O-077", verstreut.AusgabeWarnListe);
+        }
+
+        /// <summary>
+        /// Raster 700 × 300: x 100..2900, y 200..2300. Ein Schlitz knapp über dem Rasterpunkt
+        /// 1500/1100 verdrängt ihn nach unten auf 1500/1020, nach links auf 1350/1100 und nach
+        /// rechts auf 1820/1100. Nur links und unten liegen näher als 300 beieinander; von diesem
+        /// Paar entfällt der weiter entfernte linke Punkt, der rechte bleibt.
+        /// </summary>
+        [Fact]
+        public void VerdraengterAnkerVerliertNurEinenPunktDesZuNahenPaares()
+        {
+            CalcMain calc = Wand(true, RasterTyp.VorgabeAbstand);
+            calc.Ankerverteilung.Xgd = 700;
+            calc.Ankerverteilung.Ygd = 300;
+            calc.VorsatzSchichtPoly.Aussparungen[0] = Rechteck(1450, 1120, 1720, 1160);
+            calc.TragSchichtPoly.Aussparungen[0] = Rechteck(1450, 1120, 1720, 1160);
+
+            calc.Berechnen();
+
+            Assert.Empty(calc.AusgabeFehlerListe);
+            Assert.Contains(new PunktS(1500, 1020), calc.TaH.Positionen);
+            Assert.Contains(new PunktS(1820, 1100), calc.TaH.Positionen);
+            Assert.DoesNotContain(new PunktS(1350, 1100), calc.TaH.Positionen);
         }
 
         /// <summary>

@@ -406,7 +406,8 @@ namespace TA2
                 PunktUnten = punkt.PunktUnten
             };
             // While the extra border points are searched, the absolute edge distance is lowered to
-            // 50 and then set to 100 afterwards. Any other configured value is overwritten.
+            // 50 and then set back.
+            var absMinRandAbstand = VerteilungEinstellungen.AbsMinRandAbstand;
             VerteilungEinstellungen.AbsMinRandAbstand = 50;
             if (i == 0 && punkt.PunktLinks == null)
                 konstruktiverPunkt.PunktLinks = GetAchsialPunkte(rasterPkt,
@@ -431,7 +432,7 @@ namespace TA2
                     konstruktiverPunkt.PunktUnten = null;
             }
 
-            VerteilungEinstellungen.AbsMinRandAbstand = 100;
+            VerteilungEinstellungen.AbsMinRandAbstand = absMinRandAbstand;
 
             PruefeDiagonalAbstand(konstruktiverPunkt, Math.Min(VerteilungEinstellungen.Xgd, VerteilungEinstellungen.Ygd));
             konstruktiverPunkt.PunktMitte = null;
@@ -515,7 +516,8 @@ namespace TA2
                     // first, unless it lies in the preferred direction. The check repeats until
                     // all remaining pairs are far enough apart.
                     var ausschlussFilter =
-                        alleUmgebungsPunkte.OrderByDescending(p => OperationenPunktS.AbstandZu(baseP.PunktMitte, p)).ToList();
+                        alleUmgebungsPunkte.Where(p => alleUmgebungsPunkte.Any(q => q != p && OperationenPunktS.AbstandZu(q, p) < minAbst))
+                        .OrderByDescending(p => OperationenPunktS.AbstandZu(baseP.PunktMitte, p)).ToList();
 
                     switch (bevorzugteRichtung)
                     {

@@ -391,8 +391,7 @@ namespace TA2
             }
 
             // With no valid gap in a direction, half the facing-layer bounding-box size is used
-            // with one field. The averaged grid is set only when both directions have gaps, so one
-            // empty direction leaves the other direction's earlier value in place.
+            // with one field; otherwise the averaged gap and the number of gaps.
             if (vorhAchsDistX.Count <= 0)
             {
                 this.Ankerverteilung.Xgd = (OperationenPolygonS.MaxPunktBegrenzungsKasten(this.Vorsatzschicht).X - OperationenPolygonS.MinPunktBegrenzungsKasten(this.Vorsatzschicht).X) / 2;
@@ -403,11 +402,14 @@ namespace TA2
                 this.Ankerverteilung.Ygd = (OperationenPolygonS.MaxPunktBegrenzungsKasten(this.Vorsatzschicht).Y - OperationenPolygonS.MinPunktBegrenzungsKasten(this.Vorsatzschicht).Y) / 2;
                 this.Ankerverteilung.NFelderY = 1;
             }
-            if (vorhAchsDistX.Count > 0 && vorhAchsDistY.Count > 0)
+            if (vorhAchsDistX.Count > 0)
             {
                 this.Ankerverteilung.Xgd = Math.Ceiling(vorhAchsDistX.Average());
-                this.Ankerverteilung.Ygd = Math.Ceiling(vorhAchsDistY.Average());
                 this.Ankerverteilung.NFelderX = vorhAchsDistX.Count;
+            }
+            if (vorhAchsDistY.Count > 0)
+            {
+                this.Ankerverteilung.Ygd = Math.Ceiling(vorhAchsDistY.Average());
                 this.Ankerverteilung.NFelderY = vorhAchsDistY.Count;
             }
 
@@ -441,7 +443,7 @@ namespace TA2
                 if(Ankerverteilung.PassRaster == RasterTyp.VorgabeAnker
                            && EinzugPolygone.Count == Horizontalanker.Positionen.Count
                            && EinzugPolygone.ContainsKey(pos)
-                           && (OperationenPolygonS.Flaeche(aussparung) - OperationenPolygonS.Flaeche(EinzugPolygone[pos])) / OperationenPolygonS.Flaeche(aussparung) < - 0.1) // Kleiner, da aus irgendwelchen GRÜNDEN, manchmal der EinzugsPoly eine andere Fläche hat, aber das Einszugspoly vorgegeben ist vorher
+                           && Math.Abs((OperationenPolygonS.Flaeche(aussparung) - OperationenPolygonS.Flaeche(EinzugPolygone[pos])) / OperationenPolygonS.Flaeche(aussparung)) < 0.1) // Kleiner, da aus irgendwelchen GRÜNDEN, manchmal der EinzugsPoly eine andere Fläche hat, aber das Einszugspoly vorgegeben ist vorher
 		        {
 					aussparung = EinzugPolygone[pos];
 		        }
@@ -645,7 +647,7 @@ namespace TA2
 		                PolygonS pkt1Poly = new PolygonS();
                         // If exactly one anchor is among the neighbour vertices, the far vertex is
                         // used. Otherwise the foot of the perpendicular from the centre onto the
-                        // constrained edge is used, which assumes the triangle has such an edge.
+                        // constrained edge is used, if the triangle has such an edge.
                         if (vertPkt.Intersect(this.Horizontalanker.Positionen).Count() == 1) // Wenn der Pkt1 am Rand
                         {
                             var singlePkt = dreieck.OppositePoint(nachb, nachb.Points.First(x => !dreieck.Contains(x)));
@@ -655,14 +657,17 @@ namespace TA2
                         else // In den Innenbereich der Tarnsschicht
                         {
                             TriangulationPoint dc = dreieck.Centroid();
-                            var linienRand1 = dreieck.PointCWFrom(dreieck.Points[dreieck.EdgeIsConstrained.IndexOf(true)]);
-                            var linienRand2 = dreieck.PointCCWFrom(dreieck.Points[dreieck.EdgeIsConstrained.IndexOf(true)]);
+                            if (dreieck.EdgeIsConstrained.Contains(true))
+                            {
+                                var linienRand1 = dreieck.PointCWFrom(dreieck.Points[dreieck.EdgeIsConstrained.IndexOf(true)]);
+                                var linienRand2 = dreieck.PointCCWFrom(dreieck.Points[dreieck.EdgeIsConstrained.IndexOf(true)]);
 
-                            var lotFp = OperationenPunktS.LotFussPunktAufLinie(new PunktS(dc.X, dc.Y),
-                                new PunktS(linienRand1.X, linienRand1.Y),
-                                new PunktS(linienRand2.X, linienRand2.Y));
+                                var lotFp = OperationenPunktS.LotFussPunktAufLinie(new PunktS(dc.X, dc.Y),
+                                    new PunktS(linienRand1.X, linienRand1.Y),
+                                    new PunktS(linienRand2.X, linienRand2.Y));
 
-                            pkt1Poly.Punkte.Add(lotFp);
+                                pkt1Poly.Punkte.Add(lotFp);
+                            }
 
                             // If no neighbour reaches an anchor, the anchors of the second ring of
                             // neighbours are pulled in, so the polygon is still tied to an anchor.
