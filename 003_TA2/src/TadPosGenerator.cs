@@ -534,7 +534,7 @@ namespace TA2
                         }
                     }
 
-                    for (int index3 = 0; index3 < iMax; index3++)
+                    for (int index3 = 0; index3 < id.Count; index3++)
                     {
                         i = id[index3];
                         if (moeglicheAnker[i] == 0)
@@ -616,6 +616,9 @@ namespace TA2
                     }
                 }
 
+                // A section chosen for several band centres is listed once per centre for the fill
+                // above, but its anchors are placed once.
+                id = id.Distinct().ToList();
                 for (int indexAbschnitt = 0; indexAbschnitt < tahAbschnitte.Count; indexAbschnitt++)
                 {
                     PunktS testPunkt;
