@@ -179,9 +179,10 @@ namespace TA2
 
             if (Ankerverteilung.PassRaster == RasterTyp.VorgabeAnker)
             {
-                // For a given anchor layout, the grid is set one step above the given spacing so
-                // that, together with the extra step added below and the first subtraction, the
-                // checks start at the given spacing.
+                // For a given anchor layout the only pass starts one step above the given spacing
+                // (+ step here and below, - step in the loop). That first check is overwritten: the
+                // checks run again with the spacing measured from the given anchors, and the count
+                // per m² is set to NaN for a grid that is not automatic.
                 Ankerverteilung.RasterAbstandX = Ankerverteilung.Xgd + _schrittX;
                 Ankerverteilung.RasterAbstandY = Ankerverteilung.Ygd + _schrittY;
                 if (Ankerverteilung.TahPositionen == null || Ankerverteilung.TahPositionen.Count <= 0)
@@ -593,9 +594,9 @@ namespace TA2
             {
                 // Under EAD the bounding box diagonal may not exceed √180000000 ≈ 13416 mm and
                 // each side may not exceed 12000 mm.
-                if (VorsatzSchichtPoly.MinPunktBegrenzungsKasten().AbstandZu(VorsatzSchichtPoly.MaxPunktBegrenzungsKasten()) > Math.Sqrt(180000000) || TragSchichtPoly.MinPunktBegrenzungsKasten().AbstandZu(VorsatzSchichtPoly.MaxPunktBegrenzungsKasten()) > Math.Sqrt(180000000)
-                    || VorsatzSchichtPoly.MaxPunktBegrenzungsKasten().X - VorsatzSchichtPoly.MinPunktBegrenzungsKasten().X > 12000 || TragSchichtPoly.MaxPunktBegrenzungsKasten().X - VorsatzSchichtPoly.MinPunktBegrenzungsKasten().X > 12000 ||
-                    VorsatzSchichtPoly.MaxPunktBegrenzungsKasten().Y - VorsatzSchichtPoly.MinPunktBegrenzungsKasten().Y > 12000 || TragSchichtPoly.MaxPunktBegrenzungsKasten().Y - VorsatzSchichtPoly.MinPunktBegrenzungsKasten().Y > 12000)
+                if (VorsatzSchichtPoly.MinPunktBegrenzungsKasten().AbstandZu(VorsatzSchichtPoly.MaxPunktBegrenzungsKasten()) > Math.Sqrt(180000000) || TragSchichtPoly.MinPunktBegrenzungsKasten().AbstandZu(TragSchichtPoly.MaxPunktBegrenzungsKasten()) > Math.Sqrt(180000000)
+                    || VorsatzSchichtPoly.MaxPunktBegrenzungsKasten().X - VorsatzSchichtPoly.MinPunktBegrenzungsKasten().X > 12000 || TragSchichtPoly.MaxPunktBegrenzungsKasten().X - TragSchichtPoly.MinPunktBegrenzungsKasten().X > 12000 ||
+                    VorsatzSchichtPoly.MaxPunktBegrenzungsKasten().Y - VorsatzSchichtPoly.MinPunktBegrenzungsKasten().Y > 12000 || TragSchichtPoly.MaxPunktBegrenzungsKasten().Y - TragSchichtPoly.MinPunktBegrenzungsKasten().Y > 12000)
                 {
                     EingabeFehlerListe.Add("I-025");
                     StatusAbmessung = false;
