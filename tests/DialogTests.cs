@@ -1,5 +1,7 @@
+using System.Globalization;
 using System.Runtime.Serialization;
 using Ixlavio.Isolink.Forms;
+using Ixlavio.Isolink.Planbar;
 using Xunit;
 
 namespace Tests
@@ -64,6 +66,31 @@ namespace Tests
 
                 dialog.WindPressureTB.Text = "1.25";
                 Assert.Equal(1.25, new DtoGui(dialog).WindPressure);
+
+                CultureInfo kultur = CultureInfo.CurrentCulture;
+                CultureInfo.CurrentCulture = new CultureInfo("de");
+                try
+                {
+                    dialog.WindPressureTB.Text = "1,25";
+                    Assert.Equal(1.25, new DtoGui(dialog).WindPressure);
+                }
+                finally
+                {
+                    CultureInfo.CurrentCulture = kultur;
+                }
+            }
+        }
+
+        [Fact]
+        public void LagerungUeberstehtDieUebergabeAnDieBerechnung()
+        {
+            DtoGui einstellungen = DtoGui.DefaultValuesFromCalculation();
+            CalcTahTad calc = new CalcTahTad();
+            foreach (int lagerung in new[] { 0, 1 })
+            {
+                einstellungen.SupportType = lagerung;
+                calc.ReceiveInputsFrom(einstellungen);
+                Assert.Equal(lagerung, new DtoGui(calc.Bemessung).SupportType);
             }
         }
     }

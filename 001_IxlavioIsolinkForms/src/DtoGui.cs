@@ -278,12 +278,13 @@ namespace Ixlavio.Isolink.Forms
         }
 
         /// <summary>
-        /// InvariantCulture expects a dot as the decimal separator, so "1,5" is read with the comma
-        /// as a group separator and becomes 15. Unparsable or null text gives 0.
+        /// The current culture's decimal separator is read as a dot, so "1,5" typed under a German
+        /// culture gives 1.5, and the dot of the invariant text the dialog shows stays a decimal
+        /// point. Unparsable or null text gives 0.
         /// </summary>
         public static double SafeParseDouble(string doubleString)
         {
-            if (!double.TryParse(doubleString, System.Globalization.NumberStyles.Any,
+            if (!double.TryParse(doubleString?.Replace(System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator, "."), System.Globalization.NumberStyles.Any,
                 System.Globalization.CultureInfo.InvariantCulture, out double returnValue))
             {
                 returnValue = 0;

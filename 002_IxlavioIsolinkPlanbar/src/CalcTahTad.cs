@@ -41,7 +41,7 @@ namespace Ixlavio.Isolink.Planbar {
                     break;
             }
             // Tragkonsole
-            Bemessung.Wand.IstGestuetzt = dto.SupportType == 1; // sonst False = 0
+            Bemessung.Wand.IstGestuetzt = dto.SupportType == 0; // sonst False = 1
             // Type of Anchor
             switch (dto.AnchorType) {
                 case 0: // Isolink® THA10/THM10 I
