@@ -58,13 +58,14 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData("TA-X", 3, "I-016")]
-        [InlineData("C-H", 1, "I-023")]
-        public void UngeeignetesElementErhaeltNurDieMeldung(string beschreibung, int schichten, string code)
+        [InlineData("TA-X", new[] { 0, 1, 2 }, "I-016")]
+        [InlineData("C-H", new[] { 0 }, "I-023")]
+        [InlineData("C-H", new[] { 0, 1, 1 }, "I-006")] // keine Tragschale hinter der Vorsatzschale
+        public void UngeeignetesElementErhaeltNurDieMeldung(string beschreibung, int[] schichten, string code)
         {
             INmPrecastElementAttributes wand = Beispielwand();
             wand.HorizontalConnectionDescription = beschreibung;
-            wand.IPrecastLayers = wand.IPrecastLayers.Take(schichten).ToArray();
+            wand.IPrecastLayers = schichten.Select(i => wand.IPrecastLayers[i]).ToArray();
 
             new IxlavioNemetscheck().Calculation(ref wand);
 
@@ -108,13 +109,30 @@ namespace Tests
             MitDialog(waende, dialog =>
             {
                 dialog.WindPressureTB.Text = "1.25";
+                dialog.LoadTB.Text = "2,5"; // Dezimalkomma der Kultur "de"
                 return ergebnis;
             });
 
             double winddruck = ergebnis == DialogResult.OK ? 1.25 : standard.WindPressure;
             Assert.Equal(new[] { winddruck, winddruck }, waende.Select(w => Einstellungen(w).WindPressure));
+            double auflast = ergebnis == DialogResult.OK ? 2.5 : standard.Load;
+            Assert.Equal(new[] { auflast, auflast }, waende.Select(w => Einstellungen(w).Load));
             // Das leer angezeigte Feld behält in jedem Element seinen eigenen Wert.
             Assert.Equal(new[] { standard.WindSuction, 1.2 }, waende.Select(w => Einstellungen(w).WindSuction));
+        }
+
+        [Fact]
+        public void ElementOhneTragschichtBehaeltNichtDieEinstellungenDesNaechsten()
+        {
+            INmPrecastElementAttributes[] waende = { Beispielwand(), Beispielwand() };
+            waende[0].IPrecastLayers = new[] { waende[0].IPrecastLayers[1] };
+            DtoGui abweichend = Einstellungen(waende[1]);
+            abweichend.WindSuction = 1.2;
+            waende[1].GUI_String = DtoGui.SerializeAsJson(abweichend);
+
+            MitDialog(waende, dialog => DialogResult.Cancel);
+
+            Assert.Equal(1.2, Einstellungen(waende[1]).WindSuction);
         }
 
         private static DtoGui Einstellungen(INmPrecastElementAttributes wand) => DtoGui.DeserializeMeFromJsonString(wand.GUI_String);

@@ -162,6 +162,17 @@ namespace Ixlavio.Isolink.Planbar
                 }
             }
 
+            // Only one supporting layer geometry is accepted. A missing or split bearing layer
+            // stops the calculation with I-006.
+            if (indexSupportLayer < 0 || nemElement.IPrecastLayers[indexSupportLayer].GeometryOfLayer.Length > 1)
+            {
+                Calc.Bemessung.EingabeFehlerListe.Add(Strings.ResourceManager.GetString("I-006"));
+                ResetResults(ref nemElement, indexOuterLayer);
+                Calc.error_List.AddRange(Calc.Bemessung.EingabeFehlerListe);
+                nemElement.Error_Strings = Calc.error_List.ToArray();
+                return;
+            }
+
             var betonTrag = new Beton();
             var fckTrag = nemElement.IPrecastLayers[indexSupportLayer].f_ck;
             if (fckTrag >= 20 && fckTrag < 25) betonTrag = new Beton(Concrete.C2025);
@@ -174,17 +185,6 @@ namespace Ixlavio.Isolink.Planbar
             Calc.Bemessung.Wand.BetonTrag = betonTrag;
 
             Calc.Bemessung.Wand.DickeTragFt = (int)Math.Round(nemElement.IPrecastLayers[indexSupportLayer].ThicknessOfLayer);
-
-            // Only one supporting layer geometry is accepted. A split bearing layer stops the
-            // calculation with I-006.
-            if (nemElement.IPrecastLayers[indexSupportLayer].GeometryOfLayer.Length > 1)
-            {
-                Calc.Bemessung.EingabeFehlerListe.Add(Strings.ResourceManager.GetString("I-006"));
-                ResetResults(ref nemElement, indexOuterLayer);
-                Calc.error_List.AddRange(Calc.Bemessung.EingabeFehlerListe);
-                nemElement.Error_Strings = Calc.error_List.ToArray();
-                return;
-            }
 
             Calc.Bemessung.TragSchichtPoly = AdoptGeometryByLayer(nemElement.IPrecastLayers[indexSupportLayer], 0);
             var nLayers = nemElement.IPrecastLayers[indexOuterLayer].GeometryOfLayer.Length;
@@ -228,9 +228,12 @@ namespace Ixlavio.Isolink.Planbar
                 }
                 catch (Exception)
                 {
-                    // If the design of one geometry throws, the written results are cleared and
-                    // the loop moves on. Anchor points already collected from earlier geometries
-                    // remain in the lists.
+                    // If the design of one geometry throws, I-002 is reported, the written results
+                    // are cleared and the loop moves on. The code in the output errors keeps the
+                    // failed results from being written after the loop. Anchor points already
+                    // collected from earlier geometries remain in the lists.
+                    Calc.Bemessung.AusgabeFehlerListe.Add("I-002");
+                    Calc.error_List.Add(Strings.ResourceManager.GetString("I-002"));
                     ResetResults(ref nemElement, indexOuterLayer);
                     continue;
                 }
@@ -342,9 +345,12 @@ namespace Ixlavio.Isolink.Planbar
             {
                 try
                 {
-                    data.Add(DtoGui.DeserializeMeFromJsonString(nemElement.GUI_String));
-                    data.Last().SupportType = (int)nemElement.OuterLayerSupportType;
-                    data.Last().DeadLoad = nemElement.IPrecastLayers[GetIndexOuterLayer(nemElement.IPrecastLayers)].SpecificDensity;
+                    // The entry is added only once it is complete, so an element that fails here
+                    // gets just the default entry below.
+                    var gelesen = DtoGui.DeserializeMeFromJsonString(nemElement.GUI_String);
+                    gelesen.SupportType = (int)nemElement.OuterLayerSupportType;
+                    gelesen.DeadLoad = nemElement.IPrecastLayers[GetIndexOuterLayer(nemElement.IPrecastLayers)].SpecificDensity;
+                    data.Add(gelesen);
                 }
                 catch (Exception)
                 {
@@ -429,6 +435,8 @@ namespace Ixlavio.Isolink.Planbar
         /// </summary>
         private void ReceiveDataFromGui(IxlavioDialog fenster, List<DtoGui> daten)
         {
+            // A comma typed under a German culture is a decimal comma, not a group separator.
+            var dezimaltrenner = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
             foreach (var i in daten)
             {
                 if (fenster.RegulationTypeCBX.SelectedIndex != -1)            i.RegulationType = fenster.RegulationTypeCBX.SelectedIndex;
@@ -438,27 +446,28 @@ namespace Ixlavio.Isolink.Planbar
                 if (fenster.CoverLayerBondingTB.Text != "")                   i.CoverLayerBonding = DtoGui.SafeParseInteger(fenster.CoverLayerBondingTB.Text);
                 if (fenster.StrucLayerBondingTB.Text != "")                   i.StrucLayerBonding = DtoGui.SafeParseInteger(fenster.StrucLayerBondingTB.Text);
                 if (fenster.DistributionTypeCBX.SelectedIndex != -1)          i.DistributionType = fenster.DistributionTypeCBX.SelectedIndex;
-                if (fenster.AnchorSpacingHorizontalTB.Text != "")             i.AnchorSpacingHoriz = double.Parse(fenster.AnchorSpacingHorizontalTB.Text, CultureInfo.InvariantCulture);
-                if (fenster.AnchorSpacingVerticalTB.Text != "")               i.AnchorSpacingVert = double.Parse(fenster.AnchorSpacingVerticalTB.Text, CultureInfo.InvariantCulture);
+                if (fenster.AnchorSpacingHorizontalTB.Text != "")             i.AnchorSpacingHoriz = double.Parse(fenster.AnchorSpacingHorizontalTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
+                if (fenster.AnchorSpacingVerticalTB.Text != "")               i.AnchorSpacingVert = double.Parse(fenster.AnchorSpacingVerticalTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
                 // Field counts are parsed with the current thread culture, unlike the doubles,
-                // which use the invariant culture.
+                // which are read as invariant text with the culture's decimal separator taken as
+                // a dot.
                 if (fenster.FieldsHorizontalTB.Text != "")                    i.FieldsHorizontal = int.Parse(fenster.FieldsHorizontalTB.Text);
                 if (fenster.FieldsVerticalTB.Text != "")                      i.FieldsVertical = int.Parse(fenster.FieldsVerticalTB.Text);
-                if (fenster.AxialDiagMinTB.Text != "")                        i.AxialDiagMin = double.Parse(fenster.AxialDiagMinTB.Text, CultureInfo.InvariantCulture);
-                if (fenster.AxialHorizMinTB.Text != "")                       i.AxialHorizMin = double.Parse(fenster.AxialHorizMinTB.Text, CultureInfo.InvariantCulture);
-                if (fenster.BottomEdgeMinTB.Text != "")                       i.BottomEdgeMin = double.Parse(fenster.BottomEdgeMinTB.Text, CultureInfo.InvariantCulture);
-                if (fenster.TopEdgeMinTB.Text != "")                          i.TopEdgeMin = double.Parse(fenster.TopEdgeMinTB.Text, CultureInfo.InvariantCulture);
-                if (fenster.LeftEdgeMinTB.Text != "")                         i.LeftEdgeMin = double.Parse(fenster.LeftEdgeMinTB.Text, CultureInfo.InvariantCulture);
-                if (fenster.RightEdgeMinTB.Text != "")                        i.RightEdgeMin = double.Parse(fenster.RightEdgeMinTB.Text, CultureInfo.InvariantCulture);
-                if (fenster.DeadLoadTB.Text != "")                            i.DeadLoad = double.Parse(fenster.DeadLoadTB.Text, CultureInfo.InvariantCulture);
-                if (fenster.FacadeCladdingTB.Text != "")                      i.FacadeCladding = double.Parse(fenster.FacadeCladdingTB.Text, CultureInfo.InvariantCulture);
-                if (fenster.WindPressureTB.Text != "")                        i.WindPressure = double.Parse(fenster.WindPressureTB.Text, CultureInfo.InvariantCulture);
-                if (fenster.WindSuctionTB.Text != "")                         i.WindSuction = double.Parse(fenster.WindSuctionTB.Text, CultureInfo.InvariantCulture);
-                if (fenster.TempDifferenceTB.Text != "")                      i.TempDifference = double.Parse(fenster.TempDifferenceTB.Text, CultureInfo.InvariantCulture);
-                if (fenster.TempLinearTB.Text != "")                          i.TempLinear = double.Parse(fenster.TempLinearTB.Text, CultureInfo.InvariantCulture);
-                if (fenster.GroundPressureTB.Text != "")                      i.GroundPressure = double.Parse(fenster.GroundPressureTB.Text, CultureInfo.InvariantCulture);
-                if (fenster.FreshConcretePressureTB.Text != "")               i.FreshConcretePressure = double.Parse(fenster.FreshConcretePressureTB.Text, CultureInfo.InvariantCulture);
-                if (fenster.LoadTB.Text != "")                                i.Load = double.Parse(fenster.LoadTB.Text, CultureInfo.InvariantCulture);
+                if (fenster.AxialDiagMinTB.Text != "")                        i.AxialDiagMin = double.Parse(fenster.AxialDiagMinTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
+                if (fenster.AxialHorizMinTB.Text != "")                       i.AxialHorizMin = double.Parse(fenster.AxialHorizMinTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
+                if (fenster.BottomEdgeMinTB.Text != "")                       i.BottomEdgeMin = double.Parse(fenster.BottomEdgeMinTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
+                if (fenster.TopEdgeMinTB.Text != "")                          i.TopEdgeMin = double.Parse(fenster.TopEdgeMinTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
+                if (fenster.LeftEdgeMinTB.Text != "")                         i.LeftEdgeMin = double.Parse(fenster.LeftEdgeMinTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
+                if (fenster.RightEdgeMinTB.Text != "")                        i.RightEdgeMin = double.Parse(fenster.RightEdgeMinTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
+                if (fenster.DeadLoadTB.Text != "")                            i.DeadLoad = double.Parse(fenster.DeadLoadTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
+                if (fenster.FacadeCladdingTB.Text != "")                      i.FacadeCladding = double.Parse(fenster.FacadeCladdingTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
+                if (fenster.WindPressureTB.Text != "")                        i.WindPressure = double.Parse(fenster.WindPressureTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
+                if (fenster.WindSuctionTB.Text != "")                         i.WindSuction = double.Parse(fenster.WindSuctionTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
+                if (fenster.TempDifferenceTB.Text != "")                      i.TempDifference = double.Parse(fenster.TempDifferenceTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
+                if (fenster.TempLinearTB.Text != "")                          i.TempLinear = double.Parse(fenster.TempLinearTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
+                if (fenster.GroundPressureTB.Text != "")                      i.GroundPressure = double.Parse(fenster.GroundPressureTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
+                if (fenster.FreshConcretePressureTB.Text != "")               i.FreshConcretePressure = double.Parse(fenster.FreshConcretePressureTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
+                if (fenster.LoadTB.Text != "")                                i.Load = double.Parse(fenster.LoadTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
                 if (fenster.OverhangCBX.SelectedIndex != -1)                  i.Overhang = fenster.OverhangCBX.SelectedIndex;
             }
         }
