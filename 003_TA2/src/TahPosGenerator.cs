@@ -506,6 +506,7 @@ namespace TA2
             var alleUmgebungsPunkte = baseP.GetPunkte();
             // Only the surrounding points are compared. The centre is excluded.
             alleUmgebungsPunkte.Remove(baseP.PunktMitte);
+            bool ZuNah(PunktS punkt) => alleUmgebungsPunkte.Any(p => p != punkt && OperationenPunktS.AbstandZu(p, punkt) < minAbst);
 
             bool istFertig = true;
             do
@@ -516,8 +517,7 @@ namespace TA2
                     // first, unless it lies in the preferred direction. The check repeats until
                     // all remaining pairs are far enough apart.
                     var ausschlussFilter =
-                        alleUmgebungsPunkte.Where(p => alleUmgebungsPunkte.Any(q => q != p && OperationenPunktS.AbstandZu(q, p) < minAbst))
-                        .OrderByDescending(p => OperationenPunktS.AbstandZu(baseP.PunktMitte, p)).ToList();
+                        alleUmgebungsPunkte.Where(ZuNah).OrderByDescending(p => OperationenPunktS.AbstandZu(baseP.PunktMitte, p)).ToList();
 
                     switch (bevorzugteRichtung)
                     {
@@ -544,7 +544,7 @@ namespace TA2
                 }
                 foreach (var punkt in alleUmgebungsPunkte)
                 {
-                    if (alleUmgebungsPunkte.Any(p => p != punkt && OperationenPunktS.AbstandZu(p, punkt) < minAbst))
+                    if (ZuNah(punkt))
                     {
                         istFertig = false;
                         break;
