@@ -1,4 +1,4 @@
-// Stand-in for the precast CAD host's utility API that loads the plug-in (002_IxlavioIsolinkPlanbar).
+// Stand-in for the precast CAD host's utility API that loads the plug-in (Ixlavio.Isolink.Planbar).
 // The host itself is not rebuilt: this file holds only the interfaces, enums and plain element and layer
 // classes that the plug-in reads and writes, so that the plug-in can be built and run by the example host.
 using System.Drawing;
