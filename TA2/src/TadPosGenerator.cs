@@ -85,7 +85,7 @@ namespace TA2
             {
                 if (OperationenPunktS.MittelPunkt(TadPositionen) != null)
                 {
-                    return (PunktS)OperationenPunktS.MittelPunkt(TadPositionen)!;
+                    return OperationenPunktS.MittelPunkt(TadPositionen)!;
                 }
 
                 return Schwerpunkt;
