@@ -470,8 +470,8 @@ namespace TA2
             List<double> wichtung = wichtungWerte.OrderBy(hoehe => hoehe.Value).Select(kvp => kvp.Key).ToList();
 
             // Wenn hier nun die Information zur verlegbaren Strecke aus den vorliegenden Abschnitten ermittelt werden kann, dann findet die Abstandsanpassung der C&H Anker hier statt.
+            List<PunktS> backupTadPositionen = new List<PunktS>();
             List<PunktS> backupTadExtra = new List<PunktS>();
-            List<PunktS> primaerTaD = new List<PunktS>();
 
             double motoaxBewertung = 0;
 
@@ -486,7 +486,7 @@ namespace TA2
 
                 double wichtungsH = wichtung[index];
                 // Each height starts with an empty result; the best layout so far is kept
-                // separately in backupTadExtra.
+                // separately in backupTadPositionen.
                 TadPositionen = new List<PunktS>();
 
                 List<PunktS> tadExtra = new List<PunktS>();
@@ -735,12 +735,12 @@ namespace TA2
                     }
 
                     // Wird wirklich der kurze Diagonalanker durch die Anzahl primärer C&D Anker kompensiert?
-                    if (backupTadExtra.Count < TadPositionen.Count
-                        || ((primaerTaD.Count < tadExtra.Count && !Anker.PruefeStatus())
+                    if (backupTadPositionen.Count < TadPositionen.Count
+                        || ((backupTadExtra.Count < tadExtra.Count && !Anker.PruefeStatus())
                             || Anker.GetMassgebendeAuslastung() < motoaxBewertung))
                     {
-                        backupTadExtra = TadPositionen.Select(anker => new PunktS(anker)).ToList();
-                        primaerTaD = tadExtra.Select(anker => new PunktS(anker)).ToList();
+                        backupTadPositionen = TadPositionen.Select(anker => new PunktS(anker)).ToList();
+                        backupTadExtra = tadExtra.Select(anker => new PunktS(anker)).ToList();
 
                         motoaxBewertung = Anker.GetMassgebendeAuslastung();
                     }
@@ -771,17 +771,17 @@ namespace TA2
             }
 
             // None of the heights passed; the best fallback is used.
-            if (backupTadExtra.Count > 0)
+            if (backupTadPositionen.Count > 0)
             {
-                TadPositionen = backupTadExtra;
+                TadPositionen = backupTadPositionen;
             }
 
-            if (primaerTaD.Count > 0)
+            if (backupTadExtra.Count > 0)
             {
                 // Erfordernis zur Ankeranzahlvergrößerung ist vorhanden, ein Anker muss für den Nachweis herrausgenommen werden.
                 if (ErfAnzahl > TadPositionen.Count || !Anker.PruefeStatus())
                 {
-                    if (VerdichteTadPositionen(primaerTaD))
+                    if (VerdichteTadPositionen(backupTadExtra))
                     {
                         return;
                     }
