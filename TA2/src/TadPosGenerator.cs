@@ -473,7 +473,7 @@ namespace TA2
             List<PunktS> backupTadPositionen = new List<PunktS>();
             List<PunktS> backupTadExtra = new List<PunktS>();
 
-            double motoaxBewertung = 0;
+            double backupAuslastung = 0;
 
             bool kreisverlegungWurdeVersucht = false;
 
@@ -737,12 +737,12 @@ namespace TA2
                     // Wird wirklich der kurze Diagonalanker durch die Anzahl primärer C&D Anker kompensiert?
                     if (backupTadPositionen.Count < TadPositionen.Count
                         || ((backupTadExtra.Count < tadExtra.Count && !Anker.PruefeStatus())
-                            || Anker.GetMassgebendeAuslastung() < motoaxBewertung))
+                            || Anker.GetMassgebendeAuslastung() < backupAuslastung))
                     {
                         backupTadPositionen = TadPositionen.Select(anker => new PunktS(anker)).ToList();
                         backupTadExtra = tadExtra.Select(anker => new PunktS(anker)).ToList();
 
-                        motoaxBewertung = Anker.GetMassgebendeAuslastung();
+                        backupAuslastung = Anker.GetMassgebendeAuslastung();
                     }
 
                     // Extras closest to the centre of gravity are added one by one until the check
@@ -1427,7 +1427,7 @@ namespace TA2
         {
             TadPositionen = new List<PunktS>();
             List<PunktS> backup = new List<PunktS>();
-            double motoaxBewertung = 999;
+            double backupAnzahl = 999;
             List<PunktS> primaerTaD = new List<PunktS>();
 
             double roundedHoeheDerSchwereLinie = Math.Round(Schwerpunkt.Y / 5) * 5;
@@ -1478,10 +1478,10 @@ namespace TA2
                                 FuehreZwischenNachweis();
                                 if (Anker.PruefeStatus() && !TadPositionen.Any(tad => !OperationenPunktS.IstImKreis(tad, Verformungsruhepunkt, Anker.MaxAbstandVerformPkt)))
                                 {
-                                    if (TadPositionen.Count < motoaxBewertung)
+                                    if (TadPositionen.Count < backupAnzahl)
                                     {
                                         backup = new List<PunktS>(TadPositionen);
-                                        motoaxBewertung = TadPositionen.Count;
+                                        backupAnzahl = TadPositionen.Count;
                                     }
                                 }
                             }
