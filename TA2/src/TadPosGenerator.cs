@@ -404,13 +404,13 @@ namespace TA2
             List<double> tahHoehen = TahPosGen.Ankerpositionen.Select(p => p.Y).ToList<double>();
             // Counts distinct X values of the tension anchors; if there is at most one column,
             // every tension height counts as a possible line even when only one anchor sits on it.
-            int tahYanzahl = TahPosGen.Ankerpositionen.Select(p => p.X).Distinct().ToList().Count();
+            int tahSpaltenAnzahl = TahPosGen.Ankerpositionen.Select(p => p.X).Distinct().ToList().Count();
 
             foreach (double y in tahHoehen)
             {
                 // Only heights shared by at least two tension anchors are kept, so isolated single
                 // anchors do not create their own rows.
-                if (tahHoehen.Count(yKoor => Math.Abs(yKoor - y) < PunktS.Toleranz) >= 2 || tahYanzahl <= 1)
+                if (tahHoehen.Count(yKoor => Math.Abs(yKoor - y) < PunktS.Toleranz) >= 2 || tahSpaltenAnzahl <= 1)
                 {
                     if (!moeglicheHoehenLinien.Contains(y))
                         moeglicheHoehenLinien.Add(y);
