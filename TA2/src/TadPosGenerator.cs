@@ -467,7 +467,7 @@ namespace TA2
             }
 
             // Den benötigten Platz für die Ankerpositionen mit einem Wichtungsfaktor versehen.
-            List<double> wichtung = wichtungWerte.OrderBy(hoehe => hoehe.Value).Select(kvp => kvp.Key).ToList();
+            List<double> wichtung = wichtungWerte.OrderBy(kvp => kvp.Value).Select(kvp => kvp.Key).ToList();
 
             // Wenn hier nun die Information zur verlegbaren Strecke aus den vorliegenden Abschnitten ermittelt werden kann, dann findet die Abstandsanpassung der C&H Anker hier statt.
             List<PunktS> backupTadPositionen = new List<PunktS>();
@@ -1870,7 +1870,7 @@ namespace TA2
 
             TadPositionen.Clear();
             // Given positions are taken as they are, without checking geometry or load.
-            TadPositionen.AddRange(VerteilungEinstellungen.TadPositionen.Select(tah => OperationenPunktS.Round(tah, 0)));
+            TadPositionen.AddRange(VerteilungEinstellungen.TadPositionen.Select(tad => OperationenPunktS.Round(tad, 0)));
 
             RundeAnkerPositionen();
         }
