@@ -961,11 +961,11 @@ namespace TA2
         private double WichtungFaktor(double hoeheSchwereLinie, double aktHoehe, double aktMoeglicheAnker, double nettoStrecke, List<double> tahHoehen)
         {
             // Wenn hier nun die Information zur verlegbaren Strecke aus den vorliegenden Abschnitten ermittelt werden kann, dann findet die Abstandsanpassung der C&H Anker hier statt.
-            double flag = tahHoehen.Any(tahHoehe => Math.Abs(tahHoehe - aktHoehe) < PunktS.Toleranz) ? 0 : 0.25;
+            double zuschlag = tahHoehen.Any(tahHoehe => Math.Abs(tahHoehe - aktHoehe) < PunktS.Toleranz) ? 0 : 0.25;
 
             if (tahHoehen.Count <= 2)
             {
-                flag = 0;
+                zuschlag = 0;
             }
 
             // Weight = 0.4 times the distance to the gravity line in axis distances, plus 0.2
@@ -974,7 +974,7 @@ namespace TA2
             // length 3000 of 5000: 0 + 0.1 + (0.4 - 0.6) = -0.1.
             return (0.4 * Math.Abs(hoeheSchwereLinie - aktHoehe) / VerteilungEinstellungen!.AbsMinAchsAbstand) +
                    (0.2 * ErfAnzahl / aktMoeglicheAnker) +
-                   (0.4 - (nettoStrecke / (TahPosGen.MaxPunktGrenzKasten.X - TahPosGen.MinPunktGrenzKasten.X))) + flag;
+                   (0.4 - (nettoStrecke / (TahPosGen.MaxPunktGrenzKasten.X - TahPosGen.MinPunktGrenzKasten.X))) + zuschlag;
         }
 
         /// <summary>
