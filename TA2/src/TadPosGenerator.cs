@@ -1355,7 +1355,7 @@ namespace TA2
 
             // Area in the load-bearing layer: from the edge distance below up through the upper
             // reach plus the top edge distance; it must lie fully inside TragPoly.
-            PolygonS tahUe5 = new PolygonS(new List<PunktS>()
+            PolygonS tadBereichPolygon_Oben = new PolygonS(new List<PunktS>()
             {
                 new PunktS()
                 {
@@ -1405,7 +1405,7 @@ namespace TA2
                 },
             });
 
-            bool isOvrlpsTrgPly = OperationenPolygonS.Beinhaltet(TahPosGen!.TragPoly!, tahUe5);
+            bool isOvrlpsTrgPly = OperationenPolygonS.Beinhaltet(TahPosGen!.TragPoly!, tadBereichPolygon_Oben);
             bool isOvrlpsVstzPly = OperationenPolygonS.Beinhaltet(TahPosGen!.VorsatzPoly!, tadBereichPolygon_Unten);
             // Same row: horizontal distance must be at least MinAbstTaD.
             bool isAbstndZuTaD = !TadPositionen.Any(tad => Math.Abs(tad.X - testPunkt.X) < VerteilungEinstellungen!.MinAbstTaD && Math.Abs(tad.Y - testPunkt.Y) < PunktS.Toleranz);
