@@ -1637,7 +1637,7 @@ namespace TA2
             List<IGrouping<double, PunktS>> tadSpalten = TadPositionen.GroupBy(tad => tad.X).ToList();
 
             PunktS? zielMittelPunkt = new PunktS(_aussermittig ? Verformungsruhepunkt : Schwerpunkt);
-            List<PunktS> max1 = null!;
+            List<PunktS> gewaehlteSpalte = null!;
 
             if (_aussermittig)
             {
@@ -1645,21 +1645,21 @@ namespace TA2
                 // first, then the one furthest sideways. Centred: the fullest column goes first,
                 // then the one with the furthest anchor. The anchor of that column furthest from
                 // the rounded reference height is removed.
-                max1 = tadSpalten.OrderByDescending(tadSpalte2 => tadSpalte2.Max(tad => Math.Abs(tad.Y - zielMittelPunkt!.Y)))
+                gewaehlteSpalte = tadSpalten.OrderByDescending(tadSpalte2 => tadSpalte2.Max(tad => Math.Abs(tad.Y - zielMittelPunkt!.Y)))
                                     .ThenByDescending(tadSpalte => tadSpalte.Max(tad2 => Math.Abs(tad2.X - zielMittelPunkt.X)))
                                     .First()
                                     .ToList();
             }
             else
             {
-                max1 = tadSpalten.OrderByDescending(tadSpalte => tadSpalte.Count())
+                gewaehlteSpalte = tadSpalten.OrderByDescending(tadSpalte => tadSpalte.Count())
                                     .ThenByDescending(tadSpalte2 => tadSpalte2.Max(tad => OperationenPunktS.AbstandZu(tad, zielMittelPunkt)))
                                     .First()
                                     .ToList();
             }
 
             double roundedHoeheDerSchwereLinie = Math.Round(zielMittelPunkt.Y / 5) * 5;
-            TadPositionen.Remove(max1.OrderByDescending(tad => Math.Abs(tad.Y - roundedHoeheDerSchwereLinie))
+            TadPositionen.Remove(gewaehlteSpalte.OrderByDescending(tad => Math.Abs(tad.Y - roundedHoeheDerSchwereLinie))
                                         .First());
         }
 
