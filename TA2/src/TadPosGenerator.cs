@@ -534,9 +534,9 @@ namespace TA2
                         }
                     }
 
-                    for (int index3 = 0; index3 < id.Count; index3++)
+                    for (int idIndex = 0; idIndex < id.Count; idIndex++)
                     {
-                        i = id[index3];
+                        i = id[idIndex];
                         if (moeglicheAnker[i] == 0)
                         {
                             continue;
@@ -595,14 +595,14 @@ namespace TA2
                             // Moves the mirror section iMax - i - 1 right behind the current one
                             // when it has the same length and fewer anchors, so both sides of the
                             // wall fill up alternately.
-                            if (index3 < id.Count - 1
-                                && id[index3 + 1] != iMax - i - 1
+                            if (idIndex < id.Count - 1
+                                && id[idIndex + 1] != iMax - i - 1
                                 && sollAnkeranzahl[i] > sollAnkeranzahl[iMax - i - 1]
                                 && moeglicheAnker[iMax - i - 1] > sollAnkeranzahl[iMax - i - 1]
                                 && netto - (tahAbschnitte[iMax - i - 1].Punkt2!.X - tahAbschnitte[iMax - i - 1].Punkt1!.X) <= PunktS.Toleranz)
                             {
                                 id.Remove(iMax - i - 1);
-                                id.Insert(index3 + 1, iMax - i - 1);
+                                id.Insert(idIndex + 1, iMax - i - 1);
                             }
 
                             // Wenn die gewünschte Anzahl bereits vorliegt dann auch abbrechen.
