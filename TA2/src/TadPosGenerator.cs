@@ -1791,43 +1791,43 @@ namespace TA2
 
                 // The first cross point that lies in the free area and keeps the minimum edge
                 // distance is taken. A cut-out around it then blocks later choices.
-                foreach (PunktS mtag in mglTaDAnkerpositionen)
+                foreach (PunktS mglPosition in mglTaDAnkerpositionen)
                 {
-                    if (!OperationenPolygonS.Beinhaltet(_ueberlappungMitLoechern!, mtag))
+                    if (!OperationenPolygonS.Beinhaltet(_ueberlappungMitLoechern!, mglPosition))
                     {
                         continue;
                     }
 
-                    PunktS versatzWert = OperationenPolygonS.MindestRandAbstaende(TahPosGen!.Ueberlappung!, mtag);
+                    PunktS versatzWert = OperationenPolygonS.MindestRandAbstaende(TahPosGen!.Ueberlappung!, mglPosition);
                     if (versatzWert.X < VerteilungEinstellungen!.AbsMinRandAbstand
                         || versatzWert.Y < VerteilungEinstellungen!.AbsMinRandAbstand)
                     {
                         continue;
                     }
 
-                    gueltigeDiagonalPunkte.Add(mtag);
+                    gueltigeDiagonalPunkte.Add(mglPosition);
 
                     _ueberlappungMitLoechern!.Aussparungen.Add(new PolygonS(new List<PunktS>()
                     {
                         new PunktS()
                         {
-                            X = mtag.X - VerteilungEinstellungen!.AbsMinAchsAbstand,
-                            Y = mtag.Y - VerteilungEinstellungen!.AbsMinAchsAbstand,
+                            X = mglPosition.X - VerteilungEinstellungen!.AbsMinAchsAbstand,
+                            Y = mglPosition.Y - VerteilungEinstellungen!.AbsMinAchsAbstand,
                         },
                         new PunktS()
                         {
-                            X = mtag.X + VerteilungEinstellungen!.AbsMinAchsAbstand,
-                            Y = mtag.Y - VerteilungEinstellungen!.AbsMinAchsAbstand,
+                            X = mglPosition.X + VerteilungEinstellungen!.AbsMinAchsAbstand,
+                            Y = mglPosition.Y - VerteilungEinstellungen!.AbsMinAchsAbstand,
                         },
                         new PunktS()
                         {
-                            X = mtag.X + VerteilungEinstellungen!.AbsMinAchsAbstand,
-                            Y = mtag.Y + VerteilungEinstellungen!.AbsMinAchsAbstand,
+                            X = mglPosition.X + VerteilungEinstellungen!.AbsMinAchsAbstand,
+                            Y = mglPosition.Y + VerteilungEinstellungen!.AbsMinAchsAbstand,
                         },
                         new PunktS()
                         {
-                            X = mtag.X - VerteilungEinstellungen!.AbsMinAchsAbstand,
-                            Y = mtag.Y + VerteilungEinstellungen!.AbsMinAchsAbstand,
+                            X = mglPosition.X - VerteilungEinstellungen!.AbsMinAchsAbstand,
+                            Y = mglPosition.Y + VerteilungEinstellungen!.AbsMinAchsAbstand,
                         },
                     }));
 
