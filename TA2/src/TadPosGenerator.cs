@@ -1658,8 +1658,8 @@ namespace TA2
                                     .ToList();
             }
 
-            double roundedHoeheDerSchwereLinie = Math.Round(zielMittelPunkt.Y / 5) * 5;
-            TadPositionen.Remove(gewaehlteSpalte.OrderByDescending(tad => Math.Abs(tad.Y - roundedHoeheDerSchwereLinie))
+            double bezugsHoehe = Math.Round(zielMittelPunkt.Y / 5) * 5;
+            TadPositionen.Remove(gewaehlteSpalte.OrderByDescending(tad => Math.Abs(tad.Y - bezugsHoehe))
                                         .First());
         }
 
