@@ -176,8 +176,8 @@ namespace TA2
 
                     // Arguments are passed in the order unten, oben, but the parameters are named
                     // oben, unten, matching the swap noted above.
-                    alleRechtenkerpos[i, j] = GetAchsialPunkte((PunktS)aktRasterPkt, links, rechts, unten, oben);
-                    KonstruktiveAnkerPositionen.AddRange(GetKonstruktiveAchsialPunkte((PunktSKreuz)alleRechtenkerpos[i, j], (PunktS)aktRasterPkt, links, rechts, unten, oben,
+                    alleRechtenkerpos[i, j] = GetAchsialPunkte(aktRasterPkt, links, rechts, unten, oben);
+                    KonstruktiveAnkerPositionen.AddRange(GetKonstruktiveAchsialPunkte(alleRechtenkerpos[i, j], aktRasterPkt, links, rechts, unten, oben,
                         i, j, nx, ny).GetPunkte());
                 }
             }
