@@ -64,7 +64,7 @@ namespace TA2
         }
         public List<PunktS> GetAnkerPositionen()
         {
-            var arrRasterAbstaende = GetGrundRaster();
+            var grundRaster = GetGrundRaster();
             // GetGrundRaster sets StatusFehler, so it has to run before this check.
             if (StatusFehler)
                 return new List<PunktS>(0);
@@ -72,7 +72,7 @@ namespace TA2
             // Both lists are refilled on every call. KonstruktiveAnkerPositionen is filled as a
             // side effect of GetAnkerPosition.
             KonstruktiveAnkerPositionen.Clear();
-            Ankerpositionen.AddRange(GetAnkerPosition(arrRasterAbstaende));
+            Ankerpositionen.AddRange(GetAnkerPosition(grundRaster));
             return Ankerpositionen;
         }
         private List<PunktS> GetAnkerPosition(PunktS[,] grundRaster)
@@ -132,17 +132,17 @@ namespace TA2
                     if (j > 0)
                     {
                         // oben und unten vertauscht, da Bezugspunkt links unten im Grundriss, aber links oben in Achsalen
-                        var aktPkt = alleZulaessigenPunkt[i, j - 1];
-                        if (aktPkt.IstErlaubt)
+                        var obererPunkt = alleZulaessigenPunkt[i, j - 1];
+                        if (obererPunkt.IstErlaubt)
                         {
-                            oben = aktRasterPkt.Y + GetErforderlichenAbstand(aktRasterPkt.Y, aktPkt.Y, VerteilungEinstellungen.Ygd / 2);
+                            oben = aktRasterPkt.Y + GetErforderlichenAbstand(aktRasterPkt.Y, obererPunkt.Y, VerteilungEinstellungen.Ygd / 2);
                         }
                         else if (alleRechtenkerpos[i, j - 1] != null && alleRechtenkerpos[i, j - 1].PunktOben != null)
                         {
                             oben = aktRasterPkt.Y + GetErforderlichenAbstand(aktRasterPkt.Y, alleRechtenkerpos[i, j - 1].PunktOben.Y, VerteilungEinstellungen.Ygd / 2);
                         }
                         else
-                            oben = aktRasterPkt.Y + GetErforderlichenAbstand(aktRasterPkt.Y, aktPkt.Y, VerteilungEinstellungen.AbsMinAchsAbstand);
+                            oben = aktRasterPkt.Y + GetErforderlichenAbstand(aktRasterPkt.Y, obererPunkt.Y, VerteilungEinstellungen.AbsMinAchsAbstand);
                     }
                     else
                         oben = MinPunktGrenzKasten.Y + VerteilungEinstellungen.MinYedU - 1;
