@@ -577,7 +577,7 @@ namespace TA2
             if (VerteilungEinstellungen.PassRaster == RasterTyp.AutoAngepasst)
                 result = Math.Min(Math.Floor(maxStrecke / (minAnzahlAnker - 1) - 1), achsAbstand);
             if (VerteilungEinstellungen.PassRaster == RasterTyp.AutoExakt)
-                result = Math.Min(Math.Floor(maxStrecke / (minAnzahlAnker - (1.0 / 3)) / 5) * 5, achsAbstand);
+                result = Math.Min(Math.Floor(maxStrecke / (minAnzahlAnker - (1.0 / 3)) / Schritt) * Schritt, achsAbstand);
 
             return result;
         }
