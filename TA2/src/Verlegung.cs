@@ -673,12 +673,12 @@ namespace TA2
                             // neighbours are pulled in, so the polygon is still tied to an anchor.
                             if (!vertPkt.Intersect(this.Horizontalanker.Positionen).Any())
                             {
-                                foreach (var whereAble in nachb.Neighbors.Where(x => x != null && x.IsInterior))
+                                foreach (var zweiterNachbar in nachb.Neighbors.Where(x => x != null && x.IsInterior))
                                 {
                                     List<PunktS> vertPunkte = new List<PunktS>(3);
-                                    vertPunkte.Add(new PunktS(whereAble.Points[0].X, whereAble.Points[0].Y));
-                                    vertPunkte.Add(new PunktS(whereAble.Points[1].X, whereAble.Points[1].Y));
-                                    vertPunkte.Add(new PunktS(whereAble.Points[2].X, whereAble.Points[2].Y));
+                                    vertPunkte.Add(new PunktS(zweiterNachbar.Points[0].X, zweiterNachbar.Points[0].Y));
+                                    vertPunkte.Add(new PunktS(zweiterNachbar.Points[1].X, zweiterNachbar.Points[1].Y));
+                                    vertPunkte.Add(new PunktS(zweiterNachbar.Points[2].X, zweiterNachbar.Points[2].Y));
                                     var intersectPts = vertPunkte.Intersect(Horizontalanker.Positionen).ToList();
                                     foreach (var punkt1Pkt in intersectPts)
                                     {
