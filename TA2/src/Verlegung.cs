@@ -584,8 +584,7 @@ namespace TA2
                 foundPoints.Sort();
                 if (poly.Punkte[i] > poly.Punkte[i + 1])
                     foundPoints.Reverse();
-                List<PunktS> secuPoints = foundPoints.Distinct().ToList();
-                points.AddRange(secuPoints);
+                points.AddRange(foundPoints.Distinct().ToList());
             }
             return points;
         }
