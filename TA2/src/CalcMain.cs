@@ -196,7 +196,7 @@ namespace TA2
                 }
             }
 
-            var e = new Verlegung(this);
+            var verlegung = new Verlegung(this);
             var ankerVerteilungFehlgeschlagen = false;
             // The loop body subtracts the step before its first check, so the start spacing is
             // raised by one step here to make the first checked grid equal the start value (e.g.
@@ -277,22 +277,22 @@ namespace TA2
 
                 if (Ankerverteilung.PassRaster == RasterTyp.VorgabeAnker)
                 {
-                    TaH.StatusVerteilung = e.PruefeAchsAbstaendeHorizontal(AusgabeFehlerListe) && TaH.StatusVerteilung;
-                    TaH.StatusVerteilung = e.PruefeRandabstaendeHorizontal(AusgabeFehlerListe) && TaH.StatusVerteilung;
-                    e.ErmittleAnkerAbstaendeManuell();
-                    if (e.Diagonalanker.Positionen.Count > 0)
+                    TaH.StatusVerteilung = verlegung.PruefeAchsAbstaendeHorizontal(AusgabeFehlerListe) && TaH.StatusVerteilung;
+                    TaH.StatusVerteilung = verlegung.PruefeRandabstaendeHorizontal(AusgabeFehlerListe) && TaH.StatusVerteilung;
+                    verlegung.ErmittleAnkerAbstaendeManuell();
+                    if (verlegung.Diagonalanker.Positionen.Count > 0)
                     {
-                        TaD.StatusVerteilung = e.PruefeAbstaendeDiagonal(AusgabeFehlerListe);
+                        TaD.StatusVerteilung = verlegung.PruefeAbstaendeDiagonal(AusgabeFehlerListe);
                     }
                 }
 
                 try
                 {
-                    e.EingabeTriangulationVorbereiten();
-                    e.Trianguliere();
-                    e.InterpretiereErgebnisse();
-                    e.BildeEinzugsPolygone();
-                    e.OptimiereEinzugsPolyAmRand();
+                    verlegung.EingabeTriangulationVorbereiten();
+                    verlegung.Trianguliere();
+                    verlegung.InterpretiereErgebnisse();
+                    verlegung.BildeEinzugsPolygone();
+                    verlegung.OptimiereEinzugsPolyAmRand();
                 }
                 catch (Exception)
                 {
@@ -344,11 +344,11 @@ namespace TA2
             }
             while (TaH.AnzahlErforderlichProM2 < 25 && Ankerverteilung.RasterAbstandX > Ankerverteilung.MinAbstTaH && Ankerverteilung.RasterAbstandY > Ankerverteilung.MinAbstTaH && i < _maxIterationen);
 
-            TaH.StatusVerteilung = e.PruefeAchsAbstaendeHorizontal(AusgabeFehlerListe) && TaH.StatusVerteilung;
-            TaH.StatusVerteilung = e.PruefeRandabstaendeHorizontal(AusgabeFehlerListe) && TaH.StatusVerteilung;
+            TaH.StatusVerteilung = verlegung.PruefeAchsAbstaendeHorizontal(AusgabeFehlerListe) && TaH.StatusVerteilung;
+            TaH.StatusVerteilung = verlegung.PruefeRandabstaendeHorizontal(AusgabeFehlerListe) && TaH.StatusVerteilung;
             if (Belastung.AuskragungBeruecksichtigen)
             {
-                e.ErmittleMaxRandAbstaende();
+                verlegung.ErmittleMaxRandAbstaende();
                 TaH.StatusAuskragung = TaH.BerechneAuskragung(Ankerverteilung) && TaH.StatusAuskragung;
             }
             else
@@ -467,7 +467,7 @@ namespace TA2
                         }
                         TaH.Positionen = _posGeneratorTaH.Ankerpositionen;
                     }
-                    TaD.StatusVerteilung = e.PruefeAbstaendeDiagonal(AusgabeFehlerListe) && TaD.StatusVerteilung;
+                    TaD.StatusVerteilung = verlegung.PruefeAbstaendeDiagonal(AusgabeFehlerListe) && TaD.StatusVerteilung;
                 }
 
                 // Required diagonal anchors from self weight over the vertical share of one
