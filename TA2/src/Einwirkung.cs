@@ -254,7 +254,7 @@ namespace TA2
             {
                 warnungsListe.Add("I-023");
             }
-            GammaEigengewicht = Math.Max(GammaEigengewicht, 1);
+            GammaEigengewicht = Math.Max(GammaEigengewicht, _minGamma);
             GammaErddruck = Math.Max(GammaErddruck, _minGamma);
             GammaG = Math.Max(GammaG, _minGamma);
             GammaOrtbetondruck = Math.Max(GammaOrtbetondruck, _minGamma);
