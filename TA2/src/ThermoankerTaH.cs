@@ -220,7 +220,7 @@ namespace TA2
             // With a sandwich, only the load-bearing concrete counts.
             int fck_massgebend = !Wand.IstSandwich ? (int)Math.Min(Wand.BetonOrtbeton.Fck, Wand.BetonTrag.Fck) : (int)(Wand.BetonTrag.Fck);
 
-            if ((int)Norm == (int)TaRegulation.Zulassung)
+            if (Norm == TaRegulation.Zulassung)
             {
                 w10u20compOrigin = 4300;
                 w17u27compOrigin = 7400;
