@@ -203,8 +203,8 @@ namespace TA2
         {
             double einbindetiefeAbsMin = 60;
             double einbindetiefeMin = 100;
-            double verbundBaustelleAbsMin = 20;
-            double verbundBaustelleMin = 50;
+            double fckMin = 20;
+            double fckMax = 50;
 
             double w10u20compOrigin;
             double w10u20compMin;
@@ -236,8 +236,8 @@ namespace TA2
                 double z10u20comp2 = (w10u20compMin + (w17u27compMin - w10u20compMin) / (einbindetiefeMin - einbindetiefeAbsMin) * (Math.Min(einbindetiefeMin, verbundMassgebendZ) - einbindetiefeAbsMin));
                 // Second interpolation over concrete strength between 20 and 50, not clamped at
                 // either end. Resistances at each embedment are blended by Fck.
-                widerstandVs = (w10u20comp + (w10u20comp2 - w10u20comp) / (verbundBaustelleMin - verbundBaustelleAbsMin) * (Wand.BetonVorsatz.Fck - verbundBaustelleAbsMin));
-                widerstandTs = (z10u20comp + (z10u20comp2 - z10u20comp) / (verbundBaustelleMin - verbundBaustelleAbsMin) * (fck_massgebend - verbundBaustelleAbsMin));
+                widerstandVs = (w10u20comp + (w10u20comp2 - w10u20comp) / (fckMax - fckMin) * (Wand.BetonVorsatz.Fck - fckMin));
+                widerstandTs = (z10u20comp + (z10u20comp2 - z10u20comp) / (fckMax - fckMin) * (fck_massgebend - fckMin));
             }
             else
             {
@@ -273,7 +273,7 @@ namespace TA2
             double verbundMassgebendZBauzustand = Math.Min(Math.Min(Math.Min(VerbundlaengeVs, vbz), AbsMaxEffVerbundlaengeTs), AbsMaxEffVerbundlaengeVs);
             double w10u20compBauzustand = (w10u20compOrigin + (w17u27compOrigin - w10u20compOrigin) / (einbindetiefeMin - einbindetiefeAbsMin) * (Math.Min(einbindetiefeMin, verbundMassgebendZBauzustand) - einbindetiefeAbsMin));
             double w10u20compBauzustand2 = (w10u20compMin + (w17u27compMin - w10u20compMin) / (einbindetiefeMin - einbindetiefeAbsMin) * (Math.Min(einbindetiefeMin, verbundMassgebendZBauzustand) - einbindetiefeAbsMin));
-            WiderstandZugBauzustand = (w10u20compBauzustand + (w10u20compBauzustand2 - w10u20compBauzustand) / (verbundBaustelleMin - verbundBaustelleAbsMin) * (Math.Min(Wand.BetonVorsatz.Fck, Wand.BetonTrag.Fck) - verbundBaustelleAbsMin));
+            WiderstandZugBauzustand = (w10u20compBauzustand + (w10u20compBauzustand2 - w10u20compBauzustand) / (fckMax - fckMin) * (Math.Min(Wand.BetonVorsatz.Fck, Wand.BetonTrag.Fck) - fckMin));
         }
 
         internal void SetWiderstandVerformung()
