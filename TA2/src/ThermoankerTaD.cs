@@ -126,14 +126,14 @@ namespace TA2
 
         protected override void SetWiderstandZug()
         {
-            var verbundl = Math.Min(VerbundlaengeVs, AbsMaxEffVerbundlaengeVs);
-            var verbundl2 = Math.Min(VerbundlaengeTs, AbsMaxEffVerbundlaengeTs);
+            var verbundVs = Math.Min(VerbundlaengeVs, AbsMaxEffVerbundlaengeVs);
+            var verbundTs = Math.Min(VerbundlaengeTs, AbsMaxEffVerbundlaengeTs);
             // For a non-sandwich wall the weaker of in-situ and load-bearing concrete governs the
             // second layer.
-            var fctm2 = Wand.IstSandwich ? (int)Wand.BetonTrag.Fck : (int)Math.Min(Wand.BetonOrtbeton.Fck, Wand.BetonTrag.Fck);
+            var fckTs = Wand.IstSandwich ? (int)Wand.BetonTrag.Fck : (int)Math.Min(Wand.BetonOrtbeton.Fck, Wand.BetonTrag.Fck);
 
-            double erg;
-            double erg2;
+            double widerstandVs;
+            double widerstandTs;
             if (Norm == TaRegulation.Zulassung)
             {
                 const double l1L = 6000;
@@ -147,35 +147,35 @@ namespace TA2
                 // Linear interpolation over bond length between 60 and 100 mm, capped at 100 but
                 // not floored at 60. Example: 80 mm gives 6000 + 4300/40 * 20 = 8150 for the
                 // low-strength row.
-                var erg3 = l1L + (l2L - l1L) / (l2 - l1) * (Math.Min(l2, verbundl) - l1);
-                var erg4 = l1H + (l2H - l1H) / (l2 - l1) * (Math.Min(l2, verbundl) - l1);
-                var erg5 = l1L + (l2L - l1L) / (l2 - l1) * (Math.Min(l2, verbundl2) - l1);
-                var erg6 = l1H + (l2H - l1H) / (l2 - l1) * (Math.Min(l2, verbundl2) - l1);
+                var widerstandVsFck20 = l1L + (l2L - l1L) / (l2 - l1) * (Math.Min(l2, verbundVs) - l1);
+                var widerstandVsFck50 = l1H + (l2H - l1H) / (l2 - l1) * (Math.Min(l2, verbundVs) - l1);
+                var widerstandTsFck20 = l1L + (l2L - l1L) / (l2 - l1) * (Math.Min(l2, verbundTs) - l1);
+                var widerstandTsFck50 = l1H + (l2H - l1H) / (l2 - l1) * (Math.Min(l2, verbundTs) - l1);
                 // Second interpolation over concrete strength between fck 20 and 50, using the two
                 // length-interpolated rows.
-                erg = erg3 + (erg4 - erg3) / (f2 - f1) * (Wand.BetonVorsatz.Fck - f1);
-                erg2 = erg5 + (erg6 - erg5) / (f2 - f1) * (fctm2 - f1);
+                widerstandVs = widerstandVsFck20 + (widerstandVsFck50 - widerstandVsFck20) / (f2 - f1) * (Wand.BetonVorsatz.Fck - f1);
+                widerstandTs = widerstandTsFck20 + (widerstandTsFck50 - widerstandTsFck20) / (f2 - f1) * (fckTs - f1);
             }
             else
             {
                 // Effective bond length along the slanted bar, reduced by the tan-projected half
                 // diameters of the cut end and of the outer diameter.
                 var verbundLastdruckend =
-                    verbundl / Math.Cos(Einbauwinkel * Math.PI / 180) -
+                    verbundVs / Math.Cos(Einbauwinkel * Math.PI / 180) -
                     Math.Tan(Schnittwinkel * Math.PI / 180) * Querschnitt.Durchmesser / 2 -
                     Math.Tan(Einbauwinkel * Math.PI / 180) * AussenDurchmesser / 2;
                 var verbundLastdruckend2 =
-                    verbundl2 / Math.Cos(Einbauwinkel * Math.PI / 180) -
+                    verbundTs / Math.Cos(Einbauwinkel * Math.PI / 180) -
                     Math.Tan(Schnittwinkel * Math.PI / 180) * Querschnitt.Durchmesser / 2 -
                     Math.Tan(Einbauwinkel * Math.PI / 180) * AussenDurchmesser / 2;
                 // Material.Fbd is indexed by the truncated integer fck, so fck must be a valid
                 // index into that table.
-                erg = Material.Fbd[(int)Wand.BetonVorsatz.Fck] * verbundLastdruckend * Math.PI * Querschnitt.Durchmesser;
-                erg2 = Material.Fbd[fctm2] * verbundLastdruckend2 * Math.PI * Querschnitt.Durchmesser;
+                widerstandVs = Material.Fbd[(int)Wand.BetonVorsatz.Fck] * verbundLastdruckend * Math.PI * Querschnitt.Durchmesser;
+                widerstandTs = Material.Fbd[fckTs] * verbundLastdruckend2 * Math.PI * Querschnitt.Durchmesser;
             }
 
             // The weaker of the two embedments governs the pull-out resistance.
-            WiderstandZug = Math.Min(erg, erg2);
+            WiderstandZug = Math.Min(widerstandVs, widerstandTs);
         }
 
         internal void FuehreNachweis(double gewicht)
