@@ -65,20 +65,20 @@ namespace TA2
                 else
                 {
                     //keine Ortbetonschale
-                    var width = Wand.DickeTragFt - 10;
-                    var width2 = Math.Min(VerbundlaengeVs, width);
+                    var maxVBzweiteSchale = Wand.DickeTragFt - 10;
+                    var einbindungenMin = Math.Min(VerbundlaengeVs, maxVBzweiteSchale);
                     // If the facing concrete is stronger than the load-bearing concrete, the full
                     // available depth is used; otherwise the depth is capped at the facing
                     // embedment.
-                    VerbundlaengeTs = Wand.BetonVorsatz.Fck > Wand.BetonTrag.Fck ? width : width2;
+                    VerbundlaengeTs = Wand.BetonVorsatz.Fck > Wand.BetonTrag.Fck ? maxVBzweiteSchale : einbindungenMin;
                 }
             }
             else
             {
                 VerbundlaengeVs = EinbindetiefeManuell ? Wand.EinbindetiefeVs : Wand.DickeVorsatz;
-                var width = Math.Max(Wand.DickeOrtbeton - 10, AbsMinEinbindetiefeTs);
-                var width2 = Math.Min(VerbundlaengeVs, width);
-                VerbundlaengeTs = Wand.BetonVorsatz.Fck > Wand.BetonOrtbeton.Fck ? width : width2;
+                var maxVBzweiteSchale = Math.Max(Wand.DickeOrtbeton - 10, AbsMinEinbindetiefeTs);
+                var einbindungenMin = Math.Min(VerbundlaengeVs, maxVBzweiteSchale);
+                VerbundlaengeTs = Wand.BetonVorsatz.Fck > Wand.BetonOrtbeton.Fck ? maxVBzweiteSchale : einbindungenMin;
             }
 
             // Round the slanted length (embedment in facing + insulation + embedment in
