@@ -245,25 +245,25 @@ namespace TA2
 
         internal override double GetMassgebendeAuslastung()
         {
-            var tmpList = new List<double>
+            var auslastungen = new List<double>
             {
                 AuslastungEndZug,
                 AuslastungEndDruck,
                 AuslastungBauzustand
             };
-            return tmpList.Max();
+            return auslastungen.Max();
         }
 
         internal override double GetMassgebendeInterneSicherheit()
         {
-            var tmpList = new List<double>
+            var grenzen = new List<double>
             {
                 MaxAuslastungEndDruck,
                 MaxAuslastungEndZug,
                 MaxAuslastungBauzustand
             };
             // The strictest allowed utilisation limit governs.
-            return tmpList.Min();
+            return grenzen.Min();
         }
 
     }
