@@ -53,7 +53,7 @@ namespace TA2
             // Zero or negative means no embedment was set, so the facing thickness is used.
             VerbundlaengeVs = Wand.EinbindetiefeVs <= 0 ? Wand.DickeVorsatz : Wand.EinbindetiefeVs;
             // Length step in mm; it also gives enough tolerance for the checks below.
-            const int l = 10; //kleinstmögliche Einstellung Länge und genügend Toleranz für Berechnung
+            const int laengenSchritt = 10; //kleinstmögliche Einstellung Länge und genügend Toleranz für Berechnung
 
             if (Wand.IstSandwich)
             {
@@ -84,18 +84,18 @@ namespace TA2
             // Round the slanted length (embedment in facing + insulation + embedment in
             // load-bearing layer, divided by cos of the install angle) down to the 10 mm step.
             // Example: 60 + 100 + 80 at 45° gives 240 / 0.707 = 339.4, so 330.
-            Laenge = (int)(Math.Floor((VerbundlaengeVs + Wand.DickeDaemmung + VerbundlaengeTs) / Math.Cos(Einbauwinkel * Math.PI / 180) / l) *
-                           l);
+            Laenge = (int)(Math.Floor((VerbundlaengeVs + Wand.DickeDaemmung + VerbundlaengeTs) / Math.Cos(Einbauwinkel * Math.PI / 180) / laengenSchritt) *
+                           laengenSchritt);
 
             // Step back one increment if the horizontal projection would reach past the whole wall
             // thickness.
             if (Laenge * Math.Cos(Einbauwinkel * Math.PI / 180) > Wand.DickeGesamt)
-                Laenge -= l;
+                Laenge -= laengenSchritt;
             // Step up one increment if the projection falls short of both absolute minimum
             // embedments plus the insulation; this runs after the shortening above, so the minimum
             // wins.
             if (Laenge * Math.Cos(Einbauwinkel * Math.PI / 180) < AbsMinEinbindetiefeVs + Wand.DickeDaemmung + AbsMinEinbindetiefeTs)
-                Laenge += l;
+                Laenge += laengenSchritt;
         }
 
         internal override void SetBezeichnung()

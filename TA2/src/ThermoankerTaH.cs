@@ -118,7 +118,7 @@ namespace TA2
             List<string> meldungen = new List<string>();
             DatenCheck(meldungen);
             // Step size for the anchor length in mm.
-            int grenzabstand = 5;
+            int laengenSchritt = 5;
 
             if (EinbindetiefeManuell)
             {
@@ -146,24 +146,24 @@ namespace TA2
                 }
             }
 
-            // Rounds the anchor length down to a multiple of grenzabstand (5 mm), measured along
+            // Rounds the anchor length down to a multiple of laengenSchritt (5 mm), measured along
             // the anchor axis, so the embedded parts plus insulation are divided by
             // cos(Einbauwinkel). Example: 60 + 80 + 60 = 200 at 0° gives 200; 203 would also give
             // 200.
-            Laenge = (int)(Math.Floor((VerbundlaengeVs + Wand.DickeDaemmung + VerbundlaengeTs) / Math.Cos(Einbauwinkel * Math.PI / 180) / grenzabstand) * grenzabstand);
+            Laenge = (int)(Math.Floor((VerbundlaengeVs + Wand.DickeDaemmung + VerbundlaengeTs) / Math.Cos(Einbauwinkel * Math.PI / 180) / laengenSchritt) * laengenSchritt);
             // If the length projected back onto the wall normal runs past the total wall
             // thickness, one 5 mm step is removed. This check runs before the minimum check, so
             // the minimum check has the last word.
             if (Laenge * Math.Cos(Einbauwinkel * Math.PI / 180) > Wand.DickeGesamt)
             {
-                Laenge -= grenzabstand;
+                Laenge -= laengenSchritt;
             }
             // If the projected length is below the absolute minimum embedments plus insulation,
             // one step is added back. Only a single step is added, so a larger shortfall is not
             // fully closed.
             if (Laenge * Math.Cos(Einbauwinkel * Math.PI / 180) < AbsMinEinbindetiefeVs + Wand.DickeDaemmung + AbsMinEinbindetiefeTs)
             {
-                Laenge += grenzabstand;
+                Laenge += laengenSchritt;
             }
         }
         internal override void SetBezeichnung()
