@@ -269,10 +269,10 @@ namespace TA2
             int wertHoechst;
             // Only the digits are kept for comparison. Example: "C8/10" becomes 810 and "C90/105"
             // becomes 90105.
-            var becInt = System.Text.RegularExpressions.Regex.Replace(expansion[bereinigt], @"[^0-9]+", "");
+            var ziffern = System.Text.RegularExpressions.Regex.Replace(expansion[bereinigt], @"[^0-9]+", "");
 
             // kann das wert geparst werden?
-            bool success = int.TryParse(becInt, out wertHoechst);
+            bool success = int.TryParse(ziffern, out wertHoechst);
 
             if (!success)
             {
