@@ -47,8 +47,7 @@ namespace TA2
 
         public override void SetVerbundLaengen(bool istSandwich)
         {
-            var err = new List<string>();
-            DatenCheck(err);
+            DatenCheck(new List<string>());
 
             // Zero or negative means no embedment was set, so the facing thickness is used.
             VerbundlaengeVs = Wand.EinbindetiefeVs <= 0 ? Wand.DickeVorsatz : Wand.EinbindetiefeVs;

@@ -115,8 +115,7 @@ namespace TA2
         }
         public override void SetVerbundLaengen(bool istSandwich)
         {
-            List<string> meldungen = new List<string>();
-            DatenCheck(meldungen);
+            DatenCheck(new List<string>());
             // Step size for the anchor length in mm.
             int laengenSchritt = 5;
 
