@@ -47,13 +47,12 @@ namespace TA2
 
         public override void SetVerbundLaengen(bool istSandwich)
         {
-            var err = new List<string>();
-            DatenCheck(err);
+            DatenCheck(new List<string>());
 
             // Zero or negative means no embedment was set, so the facing thickness is used.
             VerbundlaengeVs = Wand.EinbindetiefeVs <= 0 ? Wand.DickeVorsatz : Wand.EinbindetiefeVs;
             // Length step in mm; it also gives enough tolerance for the checks below.
-            const int l = 10; //kleinstmögliche Einstellung Länge und genügend Toleranz für Berechnung
+            const int laengenSchritt = 10; //kleinstmögliche Einstellung Länge und genügend Toleranz für Berechnung
 
             if (Wand.IstSandwich)
             {
@@ -65,37 +64,37 @@ namespace TA2
                 else
                 {
                     //keine Ortbetonschale
-                    var width = Wand.DickeTragFt - 10;
-                    var width2 = Math.Min(VerbundlaengeVs, width);
+                    var maxVBzweiteSchale = Wand.DickeTragFt - 10;
+                    var einbindungenMin = Math.Min(VerbundlaengeVs, maxVBzweiteSchale);
                     // If the facing concrete is stronger than the load-bearing concrete, the full
                     // available depth is used; otherwise the depth is capped at the facing
                     // embedment.
-                    VerbundlaengeTs = Wand.BetonVorsatz.Fck > Wand.BetonTrag.Fck ? width : width2;
+                    VerbundlaengeTs = Wand.BetonVorsatz.Fck > Wand.BetonTrag.Fck ? maxVBzweiteSchale : einbindungenMin;
                 }
             }
             else
             {
                 VerbundlaengeVs = EinbindetiefeManuell ? Wand.EinbindetiefeVs : Wand.DickeVorsatz;
-                var width = Math.Max(Wand.DickeOrtbeton - 10, AbsMinEinbindetiefeTs);
-                var width2 = Math.Min(VerbundlaengeVs, width);
-                VerbundlaengeTs = Wand.BetonVorsatz.Fck > Wand.BetonOrtbeton.Fck ? width : width2;
+                var maxVBzweiteSchale = Math.Max(Wand.DickeOrtbeton - 10, AbsMinEinbindetiefeTs);
+                var einbindungenMin = Math.Min(VerbundlaengeVs, maxVBzweiteSchale);
+                VerbundlaengeTs = Wand.BetonVorsatz.Fck > Wand.BetonOrtbeton.Fck ? maxVBzweiteSchale : einbindungenMin;
             }
 
             // Round the slanted length (embedment in facing + insulation + embedment in
             // load-bearing layer, divided by cos of the install angle) down to the 10 mm step.
             // Example: 60 + 100 + 80 at 45° gives 240 / 0.707 = 339.4, so 330.
-            Laenge = (int)(Math.Floor((VerbundlaengeVs + Wand.DickeDaemmung + VerbundlaengeTs) / Math.Cos(Einbauwinkel * Math.PI / 180) / l) *
-                           l);
+            Laenge = (int)(Math.Floor((VerbundlaengeVs + Wand.DickeDaemmung + VerbundlaengeTs) / Math.Cos(Einbauwinkel * Math.PI / 180) / laengenSchritt) *
+                           laengenSchritt);
 
             // Step back one increment if the horizontal projection would reach past the whole wall
             // thickness.
             if (Laenge * Math.Cos(Einbauwinkel * Math.PI / 180) > Wand.DickeGesamt)
-                Laenge -= l;
+                Laenge -= laengenSchritt;
             // Step up one increment if the projection falls short of both absolute minimum
             // embedments plus the insulation; this runs after the shortening above, so the minimum
             // wins.
             if (Laenge * Math.Cos(Einbauwinkel * Math.PI / 180) < AbsMinEinbindetiefeVs + Wand.DickeDaemmung + AbsMinEinbindetiefeTs)
-                Laenge += l;
+                Laenge += laengenSchritt;
         }
 
         internal override void SetBezeichnung()
@@ -126,14 +125,14 @@ namespace TA2
 
         protected override void SetWiderstandZug()
         {
-            var verbundl = Math.Min(VerbundlaengeVs, AbsMaxEffVerbundlaengeVs);
-            var verbundl2 = Math.Min(VerbundlaengeTs, AbsMaxEffVerbundlaengeTs);
+            var verbundVs = Math.Min(VerbundlaengeVs, AbsMaxEffVerbundlaengeVs);
+            var verbundTs = Math.Min(VerbundlaengeTs, AbsMaxEffVerbundlaengeTs);
             // For a non-sandwich wall the weaker of in-situ and load-bearing concrete governs the
             // second layer.
-            var fctm2 = Wand.IstSandwich ? (int)Wand.BetonTrag.Fck : (int)Math.Min(Wand.BetonOrtbeton.Fck, Wand.BetonTrag.Fck);
+            var fckTs = Wand.IstSandwich ? (int)Wand.BetonTrag.Fck : (int)Math.Min(Wand.BetonOrtbeton.Fck, Wand.BetonTrag.Fck);
 
-            double erg;
-            double erg2;
+            double widerstandVs;
+            double widerstandTs;
             if (Norm == TaRegulation.Zulassung)
             {
                 const double l1L = 6000;
@@ -147,35 +146,35 @@ namespace TA2
                 // Linear interpolation over bond length between 60 and 100 mm, capped at 100 but
                 // not floored at 60. Example: 80 mm gives 6000 + 4300/40 * 20 = 8150 for the
                 // low-strength row.
-                var erg3 = l1L + (l2L - l1L) / (l2 - l1) * (Math.Min(l2, verbundl) - l1);
-                var erg4 = l1H + (l2H - l1H) / (l2 - l1) * (Math.Min(l2, verbundl) - l1);
-                var erg5 = l1L + (l2L - l1L) / (l2 - l1) * (Math.Min(l2, verbundl2) - l1);
-                var erg6 = l1H + (l2H - l1H) / (l2 - l1) * (Math.Min(l2, verbundl2) - l1);
+                var widerstandVsFck20 = l1L + (l2L - l1L) / (l2 - l1) * (Math.Min(l2, verbundVs) - l1);
+                var widerstandVsFck50 = l1H + (l2H - l1H) / (l2 - l1) * (Math.Min(l2, verbundVs) - l1);
+                var widerstandTsFck20 = l1L + (l2L - l1L) / (l2 - l1) * (Math.Min(l2, verbundTs) - l1);
+                var widerstandTsFck50 = l1H + (l2H - l1H) / (l2 - l1) * (Math.Min(l2, verbundTs) - l1);
                 // Second interpolation over concrete strength between fck 20 and 50, using the two
                 // length-interpolated rows.
-                erg = erg3 + (erg4 - erg3) / (f2 - f1) * (Wand.BetonVorsatz.Fck - f1);
-                erg2 = erg5 + (erg6 - erg5) / (f2 - f1) * (fctm2 - f1);
+                widerstandVs = widerstandVsFck20 + (widerstandVsFck50 - widerstandVsFck20) / (f2 - f1) * (Wand.BetonVorsatz.Fck - f1);
+                widerstandTs = widerstandTsFck20 + (widerstandTsFck50 - widerstandTsFck20) / (f2 - f1) * (fckTs - f1);
             }
             else
             {
                 // Effective bond length along the slanted bar, reduced by the tan-projected half
                 // diameters of the cut end and of the outer diameter.
                 var verbundLastdruckend =
-                    verbundl / Math.Cos(Einbauwinkel * Math.PI / 180) -
+                    verbundVs / Math.Cos(Einbauwinkel * Math.PI / 180) -
                     Math.Tan(Schnittwinkel * Math.PI / 180) * Querschnitt.Durchmesser / 2 -
                     Math.Tan(Einbauwinkel * Math.PI / 180) * AussenDurchmesser / 2;
                 var verbundLastdruckend2 =
-                    verbundl2 / Math.Cos(Einbauwinkel * Math.PI / 180) -
+                    verbundTs / Math.Cos(Einbauwinkel * Math.PI / 180) -
                     Math.Tan(Schnittwinkel * Math.PI / 180) * Querschnitt.Durchmesser / 2 -
                     Math.Tan(Einbauwinkel * Math.PI / 180) * AussenDurchmesser / 2;
                 // Material.Fbd is indexed by the truncated integer fck, so fck must be a valid
                 // index into that table.
-                erg = Material.Fbd[(int)Wand.BetonVorsatz.Fck] * verbundLastdruckend * Math.PI * Querschnitt.Durchmesser;
-                erg2 = Material.Fbd[fctm2] * verbundLastdruckend2 * Math.PI * Querschnitt.Durchmesser;
+                widerstandVs = Material.Fbd[(int)Wand.BetonVorsatz.Fck] * verbundLastdruckend * Math.PI * Querschnitt.Durchmesser;
+                widerstandTs = Material.Fbd[fckTs] * verbundLastdruckend2 * Math.PI * Querschnitt.Durchmesser;
             }
 
             // The weaker of the two embedments governs the pull-out resistance.
-            WiderstandZug = Math.Min(erg, erg2);
+            WiderstandZug = Math.Min(widerstandVs, widerstandTs);
         }
 
         internal void FuehreNachweis(double gewicht)
@@ -245,25 +244,25 @@ namespace TA2
 
         internal override double GetMassgebendeAuslastung()
         {
-            var tmpList = new List<double>
+            var auslastungen = new List<double>
             {
                 AuslastungEndZug,
                 AuslastungEndDruck,
                 AuslastungBauzustand
             };
-            return tmpList.Max();
+            return auslastungen.Max();
         }
 
         internal override double GetMassgebendeInterneSicherheit()
         {
-            var tmpList = new List<double>
+            var grenzen = new List<double>
             {
                 MaxAuslastungEndDruck,
                 MaxAuslastungEndZug,
                 MaxAuslastungBauzustand
             };
             // The strictest allowed utilisation limit governs.
-            return tmpList.Min();
+            return grenzen.Min();
         }
 
     }

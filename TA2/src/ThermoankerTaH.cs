@@ -115,10 +115,9 @@ namespace TA2
         }
         public override void SetVerbundLaengen(bool istSandwich)
         {
-            List<string> meldungen = new List<string>();
-            DatenCheck(meldungen);
+            DatenCheck(new List<string>());
             // Step size for the anchor length in mm.
-            int grenzabstand = 5;
+            int laengenSchritt = 5;
 
             if (EinbindetiefeManuell)
             {
@@ -146,24 +145,24 @@ namespace TA2
                 }
             }
 
-            // Rounds the anchor length down to a multiple of grenzabstand (5 mm), measured along
+            // Rounds the anchor length down to a multiple of laengenSchritt (5 mm), measured along
             // the anchor axis, so the embedded parts plus insulation are divided by
             // cos(Einbauwinkel). Example: 60 + 80 + 60 = 200 at 0° gives 200; 203 would also give
             // 200.
-            Laenge = (int)(Math.Floor((VerbundlaengeVs + Wand.DickeDaemmung + VerbundlaengeTs) / Math.Cos(Einbauwinkel * Math.PI / 180) / grenzabstand) * grenzabstand);
+            Laenge = (int)(Math.Floor((VerbundlaengeVs + Wand.DickeDaemmung + VerbundlaengeTs) / Math.Cos(Einbauwinkel * Math.PI / 180) / laengenSchritt) * laengenSchritt);
             // If the length projected back onto the wall normal runs past the total wall
             // thickness, one 5 mm step is removed. This check runs before the minimum check, so
             // the minimum check has the last word.
             if (Laenge * Math.Cos(Einbauwinkel * Math.PI / 180) > Wand.DickeGesamt)
             {
-                Laenge -= grenzabstand;
+                Laenge -= laengenSchritt;
             }
             // If the projected length is below the absolute minimum embedments plus insulation,
             // one step is added back. Only a single step is added, so a larger shortfall is not
             // fully closed.
             if (Laenge * Math.Cos(Einbauwinkel * Math.PI / 180) < AbsMinEinbindetiefeVs + Wand.DickeDaemmung + AbsMinEinbindetiefeTs)
             {
-                Laenge += grenzabstand;
+                Laenge += laengenSchritt;
             }
         }
         internal override void SetBezeichnung()
@@ -203,8 +202,8 @@ namespace TA2
         {
             double einbindetiefeAbsMin = 60;
             double einbindetiefeMin = 100;
-            double verbundBaustelleAbsMin = 20;
-            double verbundBaustelleMin = 50;
+            double fckMin = 20;
+            double fckMax = 50;
 
             double w10u20compOrigin;
             double w10u20compMin;
@@ -220,7 +219,7 @@ namespace TA2
             // With a sandwich, only the load-bearing concrete counts.
             int fck_massgebend = !Wand.IstSandwich ? (int)Math.Min(Wand.BetonOrtbeton.Fck, Wand.BetonTrag.Fck) : (int)(Wand.BetonTrag.Fck);
 
-            if ((int)Norm == (int)TaRegulation.Zulassung)
+            if (Norm == TaRegulation.Zulassung)
             {
                 w10u20compOrigin = 4300;
                 w17u27compOrigin = 7400;
@@ -236,8 +235,8 @@ namespace TA2
                 double z10u20comp2 = (w10u20compMin + (w17u27compMin - w10u20compMin) / (einbindetiefeMin - einbindetiefeAbsMin) * (Math.Min(einbindetiefeMin, verbundMassgebendZ) - einbindetiefeAbsMin));
                 // Second interpolation over concrete strength between 20 and 50, not clamped at
                 // either end. Resistances at each embedment are blended by Fck.
-                widerstandVs = (w10u20comp + (w10u20comp2 - w10u20comp) / (verbundBaustelleMin - verbundBaustelleAbsMin) * (Wand.BetonVorsatz.Fck - verbundBaustelleAbsMin));
-                widerstandTs = (z10u20comp + (z10u20comp2 - z10u20comp) / (verbundBaustelleMin - verbundBaustelleAbsMin) * (fck_massgebend - verbundBaustelleAbsMin));
+                widerstandVs = (w10u20comp + (w10u20comp2 - w10u20comp) / (fckMax - fckMin) * (Wand.BetonVorsatz.Fck - fckMin));
+                widerstandTs = (z10u20comp + (z10u20comp2 - z10u20comp) / (fckMax - fckMin) * (fck_massgebend - fckMin));
             }
             else
             {
@@ -273,7 +272,7 @@ namespace TA2
             double verbundMassgebendZBauzustand = Math.Min(Math.Min(Math.Min(VerbundlaengeVs, vbz), AbsMaxEffVerbundlaengeTs), AbsMaxEffVerbundlaengeVs);
             double w10u20compBauzustand = (w10u20compOrigin + (w17u27compOrigin - w10u20compOrigin) / (einbindetiefeMin - einbindetiefeAbsMin) * (Math.Min(einbindetiefeMin, verbundMassgebendZBauzustand) - einbindetiefeAbsMin));
             double w10u20compBauzustand2 = (w10u20compMin + (w17u27compMin - w10u20compMin) / (einbindetiefeMin - einbindetiefeAbsMin) * (Math.Min(einbindetiefeMin, verbundMassgebendZBauzustand) - einbindetiefeAbsMin));
-            WiderstandZugBauzustand = (w10u20compBauzustand + (w10u20compBauzustand2 - w10u20compBauzustand) / (verbundBaustelleMin - verbundBaustelleAbsMin) * (Math.Min(Wand.BetonVorsatz.Fck, Wand.BetonTrag.Fck) - verbundBaustelleAbsMin));
+            WiderstandZugBauzustand = (w10u20compBauzustand + (w10u20compBauzustand2 - w10u20compBauzustand) / (fckMax - fckMin) * (Math.Min(Wand.BetonVorsatz.Fck, Wand.BetonTrag.Fck) - fckMin));
         }
 
         internal void SetWiderstandVerformung()
