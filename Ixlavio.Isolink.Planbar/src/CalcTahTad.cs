@@ -45,17 +45,17 @@ namespace Ixlavio.Isolink.Planbar {
             // Type of Anchor
             switch (dto.AnchorType) {
                 case 0: // Isolink® THA10/THM10 I
-                    ((Thermoanker)Bemessung.TaH).EinbindetiefeManuell = true;
+                    Bemessung.TaH.EinbindetiefeManuell = true;
                     Bemessung.Wand.EinbindetiefeTs = dto.StrucLayerBonding;
                     Bemessung.Wand.EinbindetiefeVs = dto.CoverLayerBonding;
                     break;
                 case 1: // Isolink® THA10/THM10 II
-                    ((Thermoanker)Bemessung.TaH).EinbindetiefeManuell = false;
+                    Bemessung.TaH.EinbindetiefeManuell = false;
                     Bemessung.Wand.EinbindetiefeTs = 0;
                     Bemessung.Wand.EinbindetiefeVs = 0;
                     break;
                 default: // Isolink® THA10/THM10 II
-                    ((Thermoanker)Bemessung.TaH).EinbindetiefeManuell = false;
+                    Bemessung.TaH.EinbindetiefeManuell = false;
                     Bemessung.Wand.EinbindetiefeTs = 0;
                     Bemessung.Wand.EinbindetiefeVs = 0;
                     break;
