@@ -187,7 +187,7 @@ namespace Ixlavio.Isolink.Planbar
             Calc.Bemessung.Wand.DickeTragFt = (int)Math.Round(nemElement.IPrecastLayers[indexSupportLayer].ThicknessOfLayer);
 
             Calc.Bemessung.TragSchichtPoly = AdoptGeometryByLayer(nemElement.IPrecastLayers[indexSupportLayer], 0);
-            var nLayers = nemElement.IPrecastLayers[indexOuterLayer].GeometryOfLayer.Length;
+            var nGeometries = nemElement.IPrecastLayers[indexOuterLayer].GeometryOfLayer.Length;
 
             var allTHPositions = new List<PunktS>();
             var allTDPositions = new List<PunktS>();
@@ -195,7 +195,7 @@ namespace Ixlavio.Isolink.Planbar
             // The facing layer may hold several geometries. Each one is designed separately
             // against the same supporting layer polygon, and the anchor results are combined
             // afterwards.
-            for (var i = 0; i < nLayers; i++)
+            for (var i = 0; i < nGeometries; i++)
             {
                 Calc.Bemessung.VorsatzSchichtPoly = AdoptGeometryByLayer(nemElement.IPrecastLayers[indexOuterLayer], i);
                 if (indexStratum > -1)
