@@ -502,16 +502,16 @@ namespace Ixlavio.Isolink.Planbar
         /// Builds the polygon of one geometry of a layer. All openings of the layer are added to
         /// it, and then all points are rounded.
         /// </summary>
-        private PolygonS AdoptGeometryByLayer(INmPrecastLayerAttributes precastPoly, int idGeometryOfLayer)
+        private PolygonS AdoptGeometryByLayer(INmPrecastLayerAttributes layer, int idGeometryOfLayer)
         {
-            var supportingLayer = new PolygonS(precastPoly.GeometryOfLayer[idGeometryOfLayer].ToListPunktS());
-            foreach (var openings in precastPoly.OpeningsOfLayer)
+            var polygon = new PolygonS(layer.GeometryOfLayer[idGeometryOfLayer].ToListPunktS());
+            foreach (var opening in layer.OpeningsOfLayer)
             {
-                supportingLayer.Aussparungen.Add(new PolygonS(openings.ToListPunktS()));
+                polygon.Aussparungen.Add(new PolygonS(opening.ToListPunktS()));
             }
 
-            supportingLayer.RundeAllePunkte();
-            return supportingLayer;
+            polygon.RundeAllePunkte();
+            return polygon;
         }
 
         /// <summary>
