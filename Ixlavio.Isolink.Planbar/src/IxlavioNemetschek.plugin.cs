@@ -437,38 +437,38 @@ namespace Ixlavio.Isolink.Planbar
         {
             // A comma typed under a German culture is a decimal comma, not a group separator.
             var dezimaltrenner = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
-            foreach (var i in daten)
+            foreach (var dto in daten)
             {
-                if (fenster.RegulationTypeCBX.SelectedIndex != -1)            i.RegulationType = fenster.RegulationTypeCBX.SelectedIndex;
-                if (fenster.SuppressWarningsCBX.SelectedIndex != -1)          i.SuppressWarnings = fenster.SuppressWarningsCBX.SelectedIndex;
-                if (fenster.SupportTypeCBX.SelectedIndex != -1)               i.SupportType = fenster.SupportTypeCBX.SelectedIndex;
-                if (fenster.AnchorTypeCBX.SelectedIndex != -1)                i.AnchorType = fenster.AnchorTypeCBX.SelectedIndex;
-                if (fenster.CoverLayerBondingTB.Text != "")                   i.CoverLayerBonding = DtoGui.SafeParseInteger(fenster.CoverLayerBondingTB.Text);
-                if (fenster.StrucLayerBondingTB.Text != "")                   i.StrucLayerBonding = DtoGui.SafeParseInteger(fenster.StrucLayerBondingTB.Text);
-                if (fenster.DistributionTypeCBX.SelectedIndex != -1)          i.DistributionType = fenster.DistributionTypeCBX.SelectedIndex;
-                if (fenster.AnchorSpacingHorizontalTB.Text != "")             i.AnchorSpacingHoriz = double.Parse(fenster.AnchorSpacingHorizontalTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
-                if (fenster.AnchorSpacingVerticalTB.Text != "")               i.AnchorSpacingVert = double.Parse(fenster.AnchorSpacingVerticalTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
+                if (fenster.RegulationTypeCBX.SelectedIndex != -1)            dto.RegulationType = fenster.RegulationTypeCBX.SelectedIndex;
+                if (fenster.SuppressWarningsCBX.SelectedIndex != -1)          dto.SuppressWarnings = fenster.SuppressWarningsCBX.SelectedIndex;
+                if (fenster.SupportTypeCBX.SelectedIndex != -1)               dto.SupportType = fenster.SupportTypeCBX.SelectedIndex;
+                if (fenster.AnchorTypeCBX.SelectedIndex != -1)                dto.AnchorType = fenster.AnchorTypeCBX.SelectedIndex;
+                if (fenster.CoverLayerBondingTB.Text != "")                   dto.CoverLayerBonding = DtoGui.SafeParseInteger(fenster.CoverLayerBondingTB.Text);
+                if (fenster.StrucLayerBondingTB.Text != "")                   dto.StrucLayerBonding = DtoGui.SafeParseInteger(fenster.StrucLayerBondingTB.Text);
+                if (fenster.DistributionTypeCBX.SelectedIndex != -1)          dto.DistributionType = fenster.DistributionTypeCBX.SelectedIndex;
+                if (fenster.AnchorSpacingHorizontalTB.Text != "")             dto.AnchorSpacingHoriz = double.Parse(fenster.AnchorSpacingHorizontalTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
+                if (fenster.AnchorSpacingVerticalTB.Text != "")               dto.AnchorSpacingVert = double.Parse(fenster.AnchorSpacingVerticalTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
                 // Field counts are parsed with the current thread culture, unlike the doubles,
                 // which are read as invariant text with the culture's decimal separator taken as
                 // a dot.
-                if (fenster.FieldsHorizontalTB.Text != "")                    i.FieldsHorizontal = int.Parse(fenster.FieldsHorizontalTB.Text);
-                if (fenster.FieldsVerticalTB.Text != "")                      i.FieldsVertical = int.Parse(fenster.FieldsVerticalTB.Text);
-                if (fenster.AxialDiagMinTB.Text != "")                        i.AxialDiagMin = double.Parse(fenster.AxialDiagMinTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
-                if (fenster.AxialHorizMinTB.Text != "")                       i.AxialHorizMin = double.Parse(fenster.AxialHorizMinTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
-                if (fenster.BottomEdgeMinTB.Text != "")                       i.BottomEdgeMin = double.Parse(fenster.BottomEdgeMinTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
-                if (fenster.TopEdgeMinTB.Text != "")                          i.TopEdgeMin = double.Parse(fenster.TopEdgeMinTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
-                if (fenster.LeftEdgeMinTB.Text != "")                         i.LeftEdgeMin = double.Parse(fenster.LeftEdgeMinTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
-                if (fenster.RightEdgeMinTB.Text != "")                        i.RightEdgeMin = double.Parse(fenster.RightEdgeMinTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
-                if (fenster.DeadLoadTB.Text != "")                            i.DeadLoad = double.Parse(fenster.DeadLoadTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
-                if (fenster.FacadeCladdingTB.Text != "")                      i.FacadeCladding = double.Parse(fenster.FacadeCladdingTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
-                if (fenster.WindPressureTB.Text != "")                        i.WindPressure = double.Parse(fenster.WindPressureTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
-                if (fenster.WindSuctionTB.Text != "")                         i.WindSuction = double.Parse(fenster.WindSuctionTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
-                if (fenster.TempDifferenceTB.Text != "")                      i.TempDifference = double.Parse(fenster.TempDifferenceTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
-                if (fenster.TempLinearTB.Text != "")                          i.TempLinear = double.Parse(fenster.TempLinearTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
-                if (fenster.GroundPressureTB.Text != "")                      i.GroundPressure = double.Parse(fenster.GroundPressureTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
-                if (fenster.FreshConcretePressureTB.Text != "")               i.FreshConcretePressure = double.Parse(fenster.FreshConcretePressureTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
-                if (fenster.LoadTB.Text != "")                                i.Load = double.Parse(fenster.LoadTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
-                if (fenster.OverhangCBX.SelectedIndex != -1)                  i.Overhang = fenster.OverhangCBX.SelectedIndex;
+                if (fenster.FieldsHorizontalTB.Text != "")                    dto.FieldsHorizontal = int.Parse(fenster.FieldsHorizontalTB.Text);
+                if (fenster.FieldsVerticalTB.Text != "")                      dto.FieldsVertical = int.Parse(fenster.FieldsVerticalTB.Text);
+                if (fenster.AxialDiagMinTB.Text != "")                        dto.AxialDiagMin = double.Parse(fenster.AxialDiagMinTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
+                if (fenster.AxialHorizMinTB.Text != "")                       dto.AxialHorizMin = double.Parse(fenster.AxialHorizMinTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
+                if (fenster.BottomEdgeMinTB.Text != "")                       dto.BottomEdgeMin = double.Parse(fenster.BottomEdgeMinTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
+                if (fenster.TopEdgeMinTB.Text != "")                          dto.TopEdgeMin = double.Parse(fenster.TopEdgeMinTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
+                if (fenster.LeftEdgeMinTB.Text != "")                         dto.LeftEdgeMin = double.Parse(fenster.LeftEdgeMinTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
+                if (fenster.RightEdgeMinTB.Text != "")                        dto.RightEdgeMin = double.Parse(fenster.RightEdgeMinTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
+                if (fenster.DeadLoadTB.Text != "")                            dto.DeadLoad = double.Parse(fenster.DeadLoadTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
+                if (fenster.FacadeCladdingTB.Text != "")                      dto.FacadeCladding = double.Parse(fenster.FacadeCladdingTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
+                if (fenster.WindPressureTB.Text != "")                        dto.WindPressure = double.Parse(fenster.WindPressureTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
+                if (fenster.WindSuctionTB.Text != "")                         dto.WindSuction = double.Parse(fenster.WindSuctionTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
+                if (fenster.TempDifferenceTB.Text != "")                      dto.TempDifference = double.Parse(fenster.TempDifferenceTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
+                if (fenster.TempLinearTB.Text != "")                          dto.TempLinear = double.Parse(fenster.TempLinearTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
+                if (fenster.GroundPressureTB.Text != "")                      dto.GroundPressure = double.Parse(fenster.GroundPressureTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
+                if (fenster.FreshConcretePressureTB.Text != "")               dto.FreshConcretePressure = double.Parse(fenster.FreshConcretePressureTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
+                if (fenster.LoadTB.Text != "")                                dto.Load = double.Parse(fenster.LoadTB.Text.Replace(dezimaltrenner, "."), CultureInfo.InvariantCulture);
+                if (fenster.OverhangCBX.SelectedIndex != -1)                  dto.Overhang = fenster.OverhangCBX.SelectedIndex;
             }
         }
 
