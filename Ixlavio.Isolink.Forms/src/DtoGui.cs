@@ -229,7 +229,7 @@ namespace Ixlavio.Isolink.Forms
 
             // The settings and root type must match those in DeserializeMeFromJsonString so that
             // saved text reads back.
-            DataContractJsonSerializer jsonReader = new DataContractJsonSerializer(typeof(DtoGui),
+            DataContractJsonSerializer serializer = new DataContractJsonSerializer(typeof(DtoGui),
                 jsonSettings);
 
             byte[] utf8Representation;
@@ -239,7 +239,7 @@ namespace Ixlavio.Isolink.Forms
                 // the stream.
                 using (XmlDictionaryWriter sWriter = JsonReaderWriterFactory.CreateJsonWriter(memoryStream))
                 {
-                    jsonReader.WriteObject(sWriter, inDto);
+                    serializer.WriteObject(sWriter, inDto);
                 }
 
                 utf8Representation = memoryStream.ToArray();
