@@ -212,11 +212,10 @@ namespace Ixlavio.Isolink.Forms
         {
             // Defaults always come from a fresh calculation under Zulassung, so RegulationType is 0
             // here.
-            DtoGui returnDto = new DtoGui(new CalcMain(TaRegulation.Zulassung))
+            return new DtoGui(new CalcMain(TaRegulation.Zulassung))
             {
                 SuppressWarnings = 0
             };
-            return returnDto;
         }
 
         public static string SerializeAsJson(DtoGui inDto)
@@ -246,8 +245,7 @@ namespace Ixlavio.Isolink.Forms
             }
 
             // The JSON writer emits UTF-8 by default, so decoding with UTF8 yields the same text.
-            string json = Encoding.UTF8.GetString(utf8Representation, 0, utf8Representation.Length);
-            return json;
+            return Encoding.UTF8.GetString(utf8Representation, 0, utf8Representation.Length);
 
         }
 
