@@ -212,11 +212,10 @@ namespace Ixlavio.Isolink.Forms
         {
             // Defaults always come from a fresh calculation under Zulassung, so RegulationType is 0
             // here.
-            DtoGui returnDto = new DtoGui(new CalcMain(TaRegulation.Zulassung))
+            return new DtoGui(new CalcMain(TaRegulation.Zulassung))
             {
                 SuppressWarnings = 0
             };
-            return returnDto;
         }
 
         public static string SerializeAsJson(DtoGui inDto)
@@ -229,7 +228,7 @@ namespace Ixlavio.Isolink.Forms
 
             // The settings and root type must match those in DeserializeMeFromJsonString so that
             // saved text reads back.
-            DataContractJsonSerializer jsonReader = new DataContractJsonSerializer(typeof(DtoGui),
+            DataContractJsonSerializer serializer = new DataContractJsonSerializer(typeof(DtoGui),
                 jsonSettings);
 
             byte[] utf8Representation;
@@ -239,15 +238,14 @@ namespace Ixlavio.Isolink.Forms
                 // the stream.
                 using (XmlDictionaryWriter sWriter = JsonReaderWriterFactory.CreateJsonWriter(memoryStream))
                 {
-                    jsonReader.WriteObject(sWriter, inDto);
+                    serializer.WriteObject(sWriter, inDto);
                 }
 
                 utf8Representation = memoryStream.ToArray();
             }
 
             // The JSON writer emits UTF-8 by default, so decoding with UTF8 yields the same text.
-            string json = Encoding.UTF8.GetString(utf8Representation, 0, utf8Representation.Length);
-            return json;
+            return Encoding.UTF8.GetString(utf8Representation, 0, utf8Representation.Length);
 
         }
 
