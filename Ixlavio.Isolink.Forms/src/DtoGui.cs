@@ -148,10 +148,9 @@ namespace Ixlavio.Isolink.Forms
             // Index 0 means supported and 1 means not supported, matching the support combo box
             // order.
             SupportType = calculation.Wand.IstGestuetzt ? 0 : 1;
-            // The cast assumes TaH is a Thermoanker; any other type throws InvalidCastException.
             // Manual embedding depth maps to index 0, in line with the dialog constructor, which
             // keeps bonding depths only for index 0.
-            AnchorType = ((Thermoanker)calculation.TaH).EinbindetiefeManuell ? 0 : 1;
+            AnchorType = calculation.TaH.EinbindetiefeManuell ? 0 : 1;
             StrucLayerBonding = calculation.Wand.EinbindetiefeTs;
             CoverLayerBonding = calculation.Wand.EinbindetiefeVs;
 
